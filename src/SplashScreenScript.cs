@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using Soomla.Store;
 using UnityEngine.Purchasing;
 /// <summary>
 /// Start screen controller: checks connection and device, routes first-time players to sign-up and
