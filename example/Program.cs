@@ -120,8 +120,11 @@ namespace Example
 				Console.WriteLine("  " + group.Key.Replace("\n", "\n  ") + (group.Count() > 1 ? " (x" + group.Count() + ")" : ""));
 			foreach (var url in Host.OpenedUrls.Skip(urlsSeen)) Console.WriteLine("  opened " + url);
 			urlsSeen = Host.OpenedUrls.Count;
+			var requests = server.Requests;
+			foreach (var request in requests.Skip(requestsSeen)) Console.WriteLine("  server got " + request);
+			requestsSeen = requests.Count;
 		}
 
-		static int urlsSeen;
+		static int urlsSeen, requestsSeen;
 	}
 }

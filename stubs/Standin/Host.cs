@@ -70,7 +70,7 @@ namespace Standin
 			foreach (var a in actions) Guard(a.action);
 			foreach (var c in coroutines.ToList())
 				if (!c.done && c.steppedFrame < FrameCount && !(c.waitFor is WaitForEndOfFrame) && Ready(c)) Step(c);
-			foreach (var inv in invokes.Where(i => i.at <= Time.time).ToList())
+			foreach (var inv in invokes.Where(i => i.at <= Time.time + 1e-5f).ToList())
 			{
 				invokes.Remove(inv);
 				if (inv.owner != null) Call(inv.owner, inv.method);
