@@ -54,7 +54,10 @@ namespace Example
 			string Arg(int i) { return c.Length > i ? c[i] : throw new ArgumentException("missing argument for " + c[0]); }
 			switch (c[0])
 			{
-				case "click": Host.Click(Arg(1), Arg(2), c.Skip(3).ToArray()); Host.Frame(); break;
+				case "click":
+					var words = Arg(2).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+					Host.Click(Arg(1), words[0], words.Skip(1).ToArray()); Host.Frame();
+					break;
 				case "type": Find(Arg(1)).GetComponent<InputField>().text = c.Length > 2 ? c[2] : ""; break;
 				case "pick": Find(Arg(1)).GetComponent<Dropdown>().value = int.Parse(Arg(2)); break;
 				case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Arg(1))); Host.Frame(); break;
@@ -74,6 +77,11 @@ namespace Example
 					else if (Arg(1) == "install") Device.InstalledPackages.Add(rest);
 					else if (Arg(1) == "remove") Device.InstalledPackages.Remove(rest);
 					else throw new ArgumentException("device permission on|off, device install|remove PACKAGE");
+					break;
+				case "ads":
+					Ads.Loaded.Clear();
+					foreach (var type in c.Skip(1).SelectMany(a => a.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
+						Ads.Loaded.Add((int)typeof(AppodealAds.Unity.Api.Appodeal).GetField(type.ToUpperInvariant()).GetValue(null));
 					break;
 				case "server":
 					if (Arg(1) == "stop") server.Stop(); else server.Start();
@@ -105,6 +113,7 @@ namespace Example
 			if (go.GetComponent<Text>() is Text text) line += " \"" + text.text.Replace("\n", "\\n") + "\"";
 			if (go.GetComponent<InputField>() is InputField input) line += " [input \"" + input.text + "\"]";
 			if (go.GetComponent<Dropdown>() is Dropdown dropdown) line += " [dropdown " + dropdown.value + " of " + dropdown.options.Count + "]";
+			if (go.GetComponent<WebViewObject>() is WebViewObject web) line += " [web view " + web.url + (web.visible ? "" : ", hidden") + "]";
 			if (go.GetComponent<Button>() is Button button) line += button.interactable ? " [button]" : " [button, disabled]";
 			Console.WriteLine(line);
 			for (int i = 0; i < go.transform.childCount; i++)
