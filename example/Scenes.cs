@@ -137,7 +137,7 @@ namespace Example
 			"pleaseWait", "pleaseWaitScreen", "submittingScoreScreen", "FlyingClaimObject", "watchAndEarnCopyText", "CloseTermsButton", "ShowHeaderClose",
 			"ShowHeaderCloseforInstall", "helpscreen2", "previousButton", "getCoinsScreen1_0", "getCoinsScreen1_1", "settingsButton_0", "settingsButton_1",
 			"settingsButton_2", "settingsButtonGameOver_0", "settingsButtonGameOver_1", "settingsButtonGameOver_2", "thankYouText",
-			"LeaderBoard", "PlayerDetail", "SharePopUp", "WalletDownloadPopUp", "Menu" }
+			"LeaderBoard", "PlayerDetail", "SharePopUp", "WalletDownloadPopUp" }
 			.Concat(Enumerable.Range(1, 7).SelectMany(day => new[] { "dailyBonusImage" + day + "Bg", "dailyBonusImage" + day + "Tick" })).ToArray();
 
 		static void BuildGame()

@@ -12,9 +12,9 @@ public class chekOpenScript : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// Always returns false for any bundle ID.
+	/// Asks the device, through WebViewInterface, whether the app with this bundle ID is installed.
 	/// </summary>
 	public bool IsAppInstalled(string bundleID) {
-		return false;
+		return WebViewInterface._Instance.IsAppInstalled(bundleID);
 	}
 }

@@ -221,7 +221,7 @@ namespace Standin
 		internal static void ActiveChanged(GameObject go, bool wasActive)
 		{
 			if (building || go.isPrefab || wasActive == go.activeInHierarchy) return;
-			foreach (var g in Subtree(go).Where(g => g.activeSelfValue).ToList())
+			foreach (var g in Subtree(go).Where(g => g == go || g.activeSelfValue).ToList())
 			{
 				if (go.activeInHierarchy) Activate(g);
 				else
@@ -274,7 +274,7 @@ namespace Standin
 				if (obj.destroyed) continue;
 				if (obj is GameObject go)
 				{
-					foreach (var g in Subtree(go).Reverse().ToList()) DestroyNow(g);
+					DestroyTree(go);
 					go.transform.SetParentQuiet(null);
 				}
 				else if (obj is Component c)
@@ -289,6 +289,14 @@ namespace Standin
 				pendingScene = null;
 				LoadScene(name);
 			}
+		}
+
+		/// <summary>As in Unity, the whole hierarchy hears OnDisable, its components still in place, before any of it is destroyed.</summary>
+		static void DestroyTree(GameObject root)
+		{
+			foreach (var g in Subtree(root).ToList())
+				foreach (var b in g.components.OfType<MonoBehaviour>().ToList()) Disable(b);
+			foreach (var g in Subtree(root).Reverse().ToList()) DestroyNow(g);
 		}
 
 		static void DestroyNow(GameObject g)
@@ -317,8 +325,7 @@ namespace Standin
 		static void LoadScene(string name)
 		{
 			if (!sceneBuilders.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded"); return; }
-			foreach (var g in objects.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList())
-				foreach (var s in Subtree(g).Reverse().ToList()) DestroyNow(s);
+			foreach (var g in objects.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyTree(g);
 			int before = objects.Count;
 			building = true;
 			try { build(); }
