@@ -54,7 +54,7 @@ namespace Example
 			string Arg(int i) { return c.Length > i ? c[i] : throw new ArgumentException("missing argument for " + c[0]); }
 			switch (c[0])
 			{
-				case "click": Host.Click(Arg(1), Arg(2), c.Skip(3).ToArray()); Host.Frame(); break;
+				case "click": var m = Arg(2).Split(' ', 2); Host.Click(Arg(1), m[0], m.Skip(1).ToArray()); Host.Frame(); break;
 				case "type": Find(Arg(1)).GetComponent<InputField>().text = c.Length > 2 ? c[2] : ""; break;
 				case "pick": Find(Arg(1)).GetComponent<Dropdown>().value = int.Parse(Arg(2)); break;
 				case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Arg(1))); Host.Frame(); break;
@@ -62,6 +62,7 @@ namespace Example
 					Host.Touch(new Vector2(540, 960), TouchPhase.Began); Host.Frame();
 					Host.Touch(new Vector2(540 + float.Parse(Arg(1)), 960), TouchPhase.Ended); Host.Frame();
 					break;
+				case "open": Host.SceneObjects().Last(g => g.name == Arg(1)).SetActive(true); break;
 				case "push": Push(Arg(1), c.Length > 2 ? c[2] : "{}"); break;
 				case "wait": Host.Run(float.Parse(Arg(1))); break;
 				case "account":
@@ -105,6 +106,8 @@ namespace Example
 			if (go.GetComponent<Text>() is Text text) line += " \"" + text.text.Replace("\n", "\\n") + "\"";
 			if (go.GetComponent<InputField>() is InputField input) line += " [input \"" + input.text + "\"]";
 			if (go.GetComponent<Dropdown>() is Dropdown dropdown) line += " [dropdown " + dropdown.value + " of " + dropdown.options.Count + "]";
+			if (go.GetComponent<Image>() is Image image && image.sprite != null) line += " [sprite " + image.sprite.name + "]";
+			if (go.GetComponent<AudioSource>() is AudioSource audio) line += audio.isPlaying ? " [playing]" : " [stopped]";
 			if (go.GetComponent<Button>() is Button button) line += button.interactable ? " [button]" : " [button, disabled]";
 			Console.WriteLine(line);
 			for (int i = 0; i < go.transform.childCount; i++)
