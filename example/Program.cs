@@ -65,6 +65,7 @@ namespace Example
 					Host.Touch(new Vector2(540, 960), TouchPhase.Began); Host.Frame();
 					Host.Touch(new Vector2(540 + float.Parse(Arg(1)), 960), TouchPhase.Ended); Host.Frame();
 					break;
+				case "open": Host.SceneObjects().Last(g => g.name == Arg(1)).SetActive(true); break;
 				case "push": Push(Arg(1), c.Length > 2 ? c[2] : "{}"); break;
 				case "wait": Host.Run(float.Parse(Arg(1))); break;
 				case "account":
@@ -113,6 +114,8 @@ namespace Example
 			if (go.GetComponent<Text>() is Text text) line += " \"" + text.text.Replace("\n", "\\n") + "\"";
 			if (go.GetComponent<InputField>() is InputField input) line += " [input \"" + input.text + "\"]";
 			if (go.GetComponent<Dropdown>() is Dropdown dropdown) line += " [dropdown " + dropdown.value + " of " + dropdown.options.Count + "]";
+			if (go.GetComponent<Image>() is Image image && image.sprite != null) line += " [sprite " + image.sprite.name + "]";
+			if (go.GetComponent<AudioSource>() is AudioSource audio) line += audio.isPlaying ? " [playing]" : " [stopped]";
 			if (go.GetComponent<WebViewObject>() is WebViewObject web) line += " [web view " + web.url + (web.visible ? "" : ", hidden") + "]";
 			if (go.GetComponent<Button>() is Button button) line += button.interactable ? " [button]" : " [button, disabled]";
 			Console.WriteLine(line);
