@@ -40,6 +40,7 @@ namespace UnityEngine
 		internal static void Send(HttpRequestMessage request, IEnumerable<KeyValuePair<string, string>> headers, out int status, out byte[] body, out string failure)
 		{
 			status = 0; body = null; failure = null;
+			request.Headers.ConnectionClose = true;
 			try
 			{
 				foreach (var h in headers ?? Enumerable.Empty<KeyValuePair<string, string>>())
