@@ -77,7 +77,7 @@ namespace Example
 			var fbInit = Host.MakePrefab(Make("FaceBookInitObj"));
 			fbInit.AddComponent<FaceBookInitializer>();
 			splash.FaceBookInitObj = fbInit;
-			Fill(canvas, new Dictionary<string, string>());
+			Fill(canvas, new Dictionary<string, string> { { "previousUserInviteCode", "CountrySelection" } });
 			Hide(SplashHidden);
 		}
 
