@@ -54,7 +54,8 @@ namespace Example
 			string Arg(int i) { return c.Length > i ? c[i] : throw new ArgumentException("missing argument for " + c[0]); }
 			switch (c[0])
 			{
-				case "click": Host.Click(Arg(1), Arg(2), c.Skip(3).ToArray()); Host.Frame(); break;
+				case "click": Host.Click(Arg(1), Arg(2).Split(' ', 2)[0], Arg(2).Split(' ', 2).Skip(1).ToArray()); Host.Frame(); break;
+				case "open": (Host.SceneObjects().LastOrDefault(g => g.name == Arg(1)) ?? throw new ArgumentException("no object " + c[1])).SetActive(true); break;
 				case "type": Find(Arg(1)).GetComponent<InputField>().text = c.Length > 2 ? c[2] : ""; break;
 				case "pick": Find(Arg(1)).GetComponent<Dropdown>().value = int.Parse(Arg(2)); break;
 				case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Arg(1))); Host.Frame(); break;
@@ -120,8 +121,15 @@ namespace Example
 				Console.WriteLine("  " + group.Key.Replace("\n", "\n  ") + (group.Count() > 1 ? " (x" + group.Count() + ")" : ""));
 			foreach (var url in Host.OpenedUrls.Skip(urlsSeen)) Console.WriteLine("  opened " + url);
 			urlsSeen = Host.OpenedUrls.Count;
+			foreach (var intent in Device.StartedActivities.Skip(activitiesSeen)) Console.WriteLine("  started " + Describe(intent));
+			activitiesSeen = Device.StartedActivities.Count;
 		}
 
-		static int urlsSeen;
+		static string Describe(AndroidJavaObject o)
+		{
+			return o.className + " {" + string.Join(", ", o.fields.Select(f => f.Key + ": " + (f.Value is AndroidJavaObject j ? Describe(j) : f.Value ?? "null"))) + "}";
+		}
+
+		static int urlsSeen, activitiesSeen;
 	}
 }

@@ -322,7 +322,7 @@ namespace GameServer
 
 				case "/v1/method5":
 				{
-					List<Player> ranked = players.OrderByDescending(o => o.Points).ToList();
+					List<Player> ranked = players.Where(o => o.Points > 0).OrderByDescending(o => o.Points).ToList();
 					List<object> rows = ranked.Select((o, i) => (object)Obj("name", o.Name, "points", o.Points, "amount", RankPrize(i))).ToList();
 					if (p == null) return Obj("status", 200, "leaderboard", rows).Text;
 					return Obj("status", 200, "leaderboard", rows,

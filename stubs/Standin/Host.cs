@@ -221,7 +221,7 @@ namespace Standin
 		internal static void ActiveChanged(GameObject go, bool wasActive)
 		{
 			if (building || go.isPrefab || wasActive == go.activeInHierarchy) return;
-			foreach (var g in Subtree(go).Where(g => g.activeSelfValue).ToList())
+			foreach (var g in Subtree(go).Where(g => g == go || g.activeSelfValue).ToList())
 			{
 				if (go.activeInHierarchy) Activate(g);
 				else
