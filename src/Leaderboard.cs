@@ -210,7 +210,7 @@ public class Leaderboard : MonoBehaviour
     void GetLeaderBoardDataResponse(string pStr)
     {
         Debug.Log("GetLeaderBoardDataResponse");
-        AssignLeaderBoardData();
+        GetPrevLeaderBoardData();
     }
 
     void ClearLeaderBoard()

@@ -1607,6 +1607,18 @@ public class WebViewInterface : MonoBehaviour
         }
     }
 
+	private void accessDataInToday(JSONObject obj, Callback pCallback)
+	{
+		for (int i = 0; obj.list != null && i < obj.list.Count; i++)
+		{
+		    if (obj.type == JSONObject.Type.OBJECT)
+		    {
+		        AddPlayerName((string)obj.keys[i], (JSONObject)obj.list[i], pCallback);
+		    }
+		    accessDataInToday((JSONObject)obj.list[i], pCallback);
+		}
+	}
+
 	private void accessDataInPrev(JSONObject obj, Callback pCallback)
 	{
 		switch (obj.type)
@@ -2920,7 +2932,7 @@ public class WebViewInterface : MonoBehaviour
         string pURL = URL + "/v1/update_dbonus";     
         UnityWebRequest www = UnityWebRequest.Put(pURL, "This is some test data");
 
-        www.SetRequestHeader("BONUS-COINS", "bonus_coins");
+        www.SetRequestHeader("BONUS-COINS", bonus_coins);
         www.SetRequestHeader("APP-KEY", EncryptToken(_Token, 1));
         www.SetRequestHeader("APP-ID", "4");
         www.SetRequestHeader("IMEI",DeviceData.DeviceIMEI);
@@ -3647,6 +3659,7 @@ public class WebViewInterface : MonoBehaviour
         if (www.isDone && www.error == null)
         {
                 ProcesOfferWall(www.text, pCallback);
+                pCallback();
 
         }
     }
@@ -3938,7 +3951,7 @@ public class WebViewInterface : MonoBehaviour
             if (www.text.Length > 0)
             {
                 IsCurrentUserFlag = false;
-                ProcessLeaderBoardData(www.text, pCallback);
+                accessDataInToday(new JSONObject(www.text), pCallback);
                 pCallback();
             }
             else
