@@ -135,8 +135,15 @@ namespace Example
 			var requests = server.Requests;
 			foreach (var request in requests.Skip(requestsSeen)) Console.WriteLine("  server got " + request);
 			requestsSeen = requests.Count;
+			foreach (var intent in Device.StartedActivities.Skip(activitiesSeen)) Console.WriteLine("  started " + Describe(intent));
+			activitiesSeen = Device.StartedActivities.Count;
 		}
 
-		static int urlsSeen, requestsSeen;
+		static string Describe(AndroidJavaObject o)
+		{
+			return o.className + " {" + string.Join(", ", o.fields.Select(f => f.Key + ": " + (f.Value is AndroidJavaObject j ? Describe(j) : f.Value ?? "null"))) + "}";
+		}
+
+		static int urlsSeen, requestsSeen, activitiesSeen;
 	}
 }
