@@ -133,7 +133,7 @@ namespace Example
 			"internetCheckPopUpPlayGameOverLater", "questionMarkPopup", "displayNotification", "downloadNotification", "walletNotificationPopUp",
 			"freeCoinsNotificationPopUp", "interstitialNotification", "inAppNotification", "dailyBonusPanel", "spinWheelPanel" };
 
-		static readonly string[] GameHidden = new[] { "GameOverScreen", "selectGameMode", "getCoinsScreen", "freeCoinScreen", "helpPanel", "TimerPanel",
+		static readonly string[] GameHidden = new[] { "MainMenuScreen", "GameOverScreen", "selectGameMode", "getCoinsScreen", "freeCoinScreen", "helpPanel", "TimerPanel",
 			"pleaseWait", "pleaseWaitScreen", "submittingScoreScreen", "FlyingClaimObject", "watchAndEarnCopyText", "CloseTermsButton", "ShowHeaderClose",
 			"ShowHeaderCloseforInstall", "helpscreen2", "previousButton", "getCoinsScreen1_0", "getCoinsScreen1_1", "settingsButton_0", "settingsButton_1",
 			"settingsButton_2", "settingsButtonGameOver_0", "settingsButtonGameOver_1", "settingsButtonGameOver_2", "thankYouText",

@@ -31,7 +31,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
     public GameObject internetCheckPopUpPlay, internetCheckPopUpGameOver, internetCheckPopUpPlayGameOverLater;
 
     public GameObject pleaseWait;
-    public static bool mainMenuPressed;
+    public static bool mainMenuPressed = true;
 
     public Text scoreDisplayed;
     public Text rankDisplayed;
@@ -1979,10 +1979,13 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
             internetCheckPopUpPlayGameOverLater.SetActive(false);
 
             noIncrement = true;
-            // FindGameObjectWithTag returns only active objects. If no "PopUp" is open, pGo is
-            // null and the SetActive call throws.
+            // FindGameObjectWithTag returns only active objects. No "PopUp" is open when a refused
+            // revival ends the game here (ContinueClicked has closed it), so pGo may be null.
             GameObject pGo = GameObject.FindGameObjectWithTag("PopUp");
-            pGo.SetActive(false);
+            if (pGo != null)
+            {
+                pGo.SetActive(false);
+            }
             // This is the same scoring rule as on other game-over paths: level - 1. The stored
             // level is reset to 1 only after the shake, so this read must happen before that
             // reset.
