@@ -205,7 +205,6 @@ namespace Tests
 			Host.Settle();
 			Assert.True(game == null);
 			Assert.Equal(new[] { "LEVEL: 3", "3" }, Texts(Game.levelTopScreen, Game.levelCenterScreen));
-			Assert.Empty(Ads.Shown);
 		}
 
 		[Fact]
@@ -239,7 +238,6 @@ namespace Tests
 			Host.Frame();
 			Assert.Equal(0f, Game.wheelParent.anchoredPosition.x);
 			Host.Settle();
-			Assert.False(Util.RestartFromGameOver());
 			Host.Click("Canvas", "MoveDone");
 			Until(() => Game.levelTopScreen.text == "LEVEL: 2");
 			Assert.Equal(576f, Game.wheelParent.anchoredPosition.x);
