@@ -10,7 +10,7 @@ namespace Tests
 	/// <summary>The splash scene: start-up check, sign-in and login, country and invite code, slides (J1-J5).</summary>
 	public class SplashTests
 	{
-		const string Help1 = "Swipe the letters to make words and clear the level.";
+		const string Help1 = "Level N takes N moves: make them all to clear the level.";
 
 		static SplashScreenScript Splash { get { return GameSession.Get<SplashScreenScript>("Canvas"); } }
 		static string PopUp { get { return Splash.PopUpTitle.text + " | " + Splash.PopUpMessage.text; } }
