@@ -23,13 +23,13 @@ public class AdtixInitializer : MonoBehaviour
 
 public class WebViewObject : MonoBehaviour
 {
-	public string url, userAgent;
+	public string url;
 	public int[] margins;
 	public bool visible;
 	public readonly List<string> scripts = new List<string>();
 	public Action<string> callback;
 
-	public void Init(Action<string> cb = null, bool transparent = false, string ua = "") { callback = cb; userAgent = ua; }
+	public void Init(Action<string> cb = null, bool transparent = false, string ua = "") { callback = cb; }
 	public void SetMargins(int left, int top, int right, int bottom) { margins = new[] { left, top, right, bottom }; }
 	public void SetVisibility(bool v) { visible = v; }
 	public void LoadURL(string url) { this.url = url; }

@@ -39,7 +39,7 @@ public class OneSignal
 		internal NotificationOpened opened;
 		public UnityBuilder HandleNotificationReceived(NotificationReceived handler) { received = handler; return this; }
 		public UnityBuilder HandleNotificationOpened(NotificationOpened handler) { opened = handler; return this; }
-		public void EndInit() { Push.Initialized = true; }
+		public void EndInit() { }
 	}
 
 	internal static UnityBuilder builder;
@@ -57,7 +57,7 @@ namespace Standin
 	public static class Push
 	{
 		public static string UserId = "os-user-1", PushToken = "push-token-1", SyncedEmail;
-		public static bool Initialized, Subscribed = true;
+		public static bool Subscribed = true;
 		public static readonly Dictionary<string, string> Tags = new Dictionary<string, string>();
 
 		static OSNotification Make(string title, string body, Dictionary<string, object> data, bool inFocus)
@@ -77,7 +77,7 @@ namespace Standin
 
 		internal static void Reset()
 		{
-			OneSignal.builder = null; Initialized = false; Subscribed = true; SyncedEmail = null; Tags.Clear();
+			OneSignal.builder = null; Subscribed = true; SyncedEmail = null; Tags.Clear();
 			UserId = "os-user-1"; PushToken = "push-token-1";
 		}
 	}

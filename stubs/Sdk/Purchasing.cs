@@ -33,8 +33,6 @@ namespace UnityEngine.Purchasing
 	{
 		public ProductDefinition definition { get; internal set; }
 		public string receipt { get; internal set; }
-		public string transactionID { get; internal set; }
-		public bool hasReceipt { get { return receipt != null; } }
 	}
 
 	public class PurchaseEventArgs
@@ -73,7 +71,6 @@ namespace UnityEngine.Purchasing
 				string json = "{\"orderId\":\"" + order + "\",\"packageName\":\"" + Device.PackageName + "\",\"productId\":\"" + productId
 					+ "\",\"purchaseTime\":1500000000000,\"purchaseState\":0,\"purchaseToken\":\"token-" + order + "\"}";
 				string payload = "{\"json\":" + Quote(json) + ",\"signature\":\"c2lnbmF0dXJl\"}";
-				product.transactionID = order;
 				product.receipt = "{\"Store\":\"GooglePlay\",\"TransactionID\":\"" + order + "\",\"Payload\":" + Quote(payload) + "}";
 				listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
 			});

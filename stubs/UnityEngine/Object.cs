@@ -130,7 +130,7 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentValue;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -141,9 +141,6 @@ namespace UnityEngine
 		public Transform parent { get { return parentValue; } set { SetParent(value); } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public Vector3 position { get { return localPosition; } set { localPosition = value; } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 
 		public void SetParent(Transform newParent)
 		{

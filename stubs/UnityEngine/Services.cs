@@ -198,8 +198,5 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-	}
+	public class AsyncOperation : YieldInstruction { }
 }

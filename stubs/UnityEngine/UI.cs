@@ -68,8 +68,6 @@ namespace UnityEngine.UI
 			blocker.AddComponent<Canvas>();
 		}
 
-		public bool IsShown { get { return blocker != null; } }
-
 		public void Hide()
 		{
 			if (blocker != null) Destroy(blocker);

@@ -89,8 +89,6 @@ namespace UnityEngine.Networking
 		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
 		public bool isDone { get; private set; }
 		public bool isError { get; private set; }
-		public string error { get; private set; }
-		public long responseCode { get; private set; }
 
 		UnityWebRequest(HttpRequestMessage request) { this.request = request; }
 
@@ -103,12 +101,10 @@ namespace UnityEngine.Networking
 
 		public AsyncOperation Send()
 		{
-			WWW.Send(request, headers, out var status, out _, out var failure);
-			responseCode = status;
-			error = failure;
+			WWW.Send(request, headers, out _, out _, out var failure);
 			isError = failure != null;
 			isDone = true;
-			return new AsyncOperation { isDone = true };
+			return new AsyncOperation();
 		}
 	}
 }
