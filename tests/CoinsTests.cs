@@ -4,14 +4,14 @@ using AppodealAds.Unity.Api;
 using Standin;
 using UnityEngine;
 using Xunit;
+using static Tests.GameSession;
 
 namespace Tests
 {
 	/// <summary>J12-J18: coin shop, purchases, ads, daily bonus, spin, deals, disable ads, web views.</summary>
 	public class CoinsTests
 	{
-		static GameManager Game => GameSession.Get<GameManager>("Canvas");
-		static GameServer.Player Me(GameSession g) { return g.Server.GetPlayer("fb-riya-sen"); }
+		static GameServer.Player Me(GameSession g) { return g.Player; }
 		static void Frames(int n) { for (int i = 0; i < n; i++) Host.Frame(); }
 
 		// J12: the shop shows the server's products, its pages swap, and a paid purchase is credited and handled once.
@@ -43,7 +43,7 @@ namespace Tests
 			Host.Click("Canvas", "BuyProduct2Clicked");
 			Frames(3);
 			Assert.Equal(new[] { "coins_1200" }, Store.Requests);
-			Assert.Equal(1400, Me(g).Coins);
+			Assert.Equal(1400, g.Player.Coins);
 			Assert.True(game.pleaseWait.activeSelf);
 			Host.Settle();
 			Assert.False(game.pleaseWait.activeSelf);
@@ -69,7 +69,7 @@ namespace Tests
 			GameSession.Click("Canvas", "BuyProduct4Clicked");
 			Assert.Equal(new[] { "coins_500", "coins_8000" }, Store.Requests);
 			Assert.DoesNotContain("POST /v1/method30", g.Server.Requests);
-			Assert.Equal(200, Me(g).Coins);
+			Assert.Equal(200, g.Player.Coins);
 			Assert.Equal("200", Game.totalCoinsText.text);
 			Assert.DoesNotContain(Host.Log, l => l.message == "set to false transaction value");
 		}
@@ -85,7 +85,7 @@ namespace Tests
 			Store.Pays = true;
 			GameSession.Click("Canvas", "BuyProduct3Clicked");
 			Assert.Contains("POST /v1/method30", g.Server.Requests);
-			Assert.Equal(200, Me(g).Coins);
+			Assert.Equal(200, g.Player.Coins);
 			Assert.Equal("200", Game.totalCoinsText.text);
 		}
 
@@ -109,9 +109,9 @@ namespace Tests
 			Assert.True(Game.watchAndEarnCopyText.activeSelf);
 			Host.Settle();
 			Assert.False(Game.watchAndEarnCopyText.activeSelf || Game.pleaseWait.activeSelf);
-			Assert.Equal(225, Me(g).Coins);
+			Assert.Equal(225, g.Player.Coins);
 			Assert.Equal("225", Game.totalCoinsText.text);
-			Assert.Contains("REWARDED_VIDEO VIDEO_FINISHED", Me(g).AdEvents);
+			Assert.Contains("REWARDED_VIDEO VIDEO_FINISHED", g.Player.AdEvents);
 		}
 
 		// J13: every ad callback reports its type and interaction to the server.
@@ -125,7 +125,7 @@ namespace Tests
 				"onSkippableVideoShown", "onSkippableVideoFailedToLoad", "onRewardedVideoFailedToLoad" })
 				GameSession.Click("Canvas", m);
 			Assert.Equal(new[] { "BANNER SHOWN", "BANNER CLICKED", "BANNER FAILED_TO_LOAD", "INTERSTITIAL SHOWN", "INTERSTITIAL CLICKED",
-				"SKIPPABLE_VIDEO SHOWN", "SKIPPABLE_VIDEO FAILED_TO_LOAD", "REWARDED_VIDEO FAILED_TO_LOAD" }, Me(g).AdEvents.Distinct());
+				"SKIPPABLE_VIDEO SHOWN", "SKIPPABLE_VIDEO FAILED_TO_LOAD", "REWARDED_VIDEO FAILED_TO_LOAD" }, g.Player.AdEvents.Distinct());
 		}
 
 		// J13: ShowAd tries rewarded, then skippable, then interstitial; with none loaded it shows nothing.
@@ -175,8 +175,8 @@ namespace Tests
 			int fetches = g.Server.Requests.Count(r => r == "POST /v1/method29");
 			Host.Click("Canvas", "ClaimButtonClicked");
 			Host.Frame();
-			Assert.Equal(new[] { 1 }, Me(g).ClaimedDays);
-			Assert.Equal(210, Me(g).Coins);
+			Assert.Equal(new[] { 1 }, g.Player.ClaimedDays);
+			Assert.Equal(210, g.Player.Coins);
 			Assert.True(game.dailyBonusImage1Tick.gameObject.activeSelf && game.FlyingClaimObject.activeSelf);
 			Assert.Equal("10", game.claimFlyingText.text);
 			Host.Run(1.4f);
@@ -187,7 +187,7 @@ namespace Tests
 			Assert.Equal("210", game.totalCoinsText.text);
 
 			GameSession.Click("Canvas", "ClaimButtonClicked");
-			Assert.Equal(new[] { 1, 2 }, Me(g).ClaimedDays);
+			Assert.Equal(new[] { 1, 2 }, g.Player.ClaimedDays);
 			Assert.Equal("230", game.totalCoinsText.text);
 			Assert.True(game.dailyBonusImage2Tick.gameObject.activeSelf);
 		}
@@ -202,8 +202,8 @@ namespace Tests
 			GameSession.Click("Canvas", "DailyBonusCheck");
 			GameSession.Click("Canvas", "ClaimButtonClicked");
 			Assert.Equal(2, g.Server.Requests.Count(r => r == "POST /v1/method46"));
-			Assert.Equal(new[] { 1 }, Me(g).ClaimedDays);
-			Assert.Equal(210, Me(g).Coins);
+			Assert.Equal(new[] { 1 }, g.Player.ClaimedDays);
+			Assert.Equal(210, g.Player.Coins);
 		}
 
 		// J15: enough coins: the spend is deducted and the wheel opens; too few: the insufficient pop-up.
@@ -213,14 +213,14 @@ namespace Tests
 			using var g = new GameSession();
 			g.PlayAsReturningPlayer();
 			GameSession.Click("Canvas", "GetSpinCoinsIn");
-			Assert.Equal(170, Me(g).Coins);
+			Assert.Equal(170, g.Player.Coins);
 			Assert.Equal("170", Game.totalCoinsText.text);
 			Assert.True(Game.spinWheelPanel.activeSelf && !Game.insufficientPopup.activeSelf);
 
 			Game.spinWheelPanel.SetActive(false);
-			g.Server.SetCoins("fb-riya-sen", 20);
+			g.Server.SetCoins(GameSession.PlayerId, 20);
 			GameSession.Click("Canvas", "GetSpinCoinsIn");
-			Assert.Equal(20, Me(g).Coins);
+			Assert.Equal(20, g.Player.Coins);
 			Assert.True(Game.insufficientPopup.activeSelf && !Game.spinWheelPanel.activeSelf);
 		}
 
@@ -278,8 +278,8 @@ namespace Tests
 			Assert.False(game.BanAdsPopUp.activeSelf);
 			GameSession.Click("Canvas", "DisableAdsButtonPressed");
 			GameSession.Click("Canvas", "DisAbleAdforCoins");
-			Assert.True(Me(g).AdsDisabled);
-			Assert.Equal(100, Me(g).Coins);
+			Assert.True(g.Player.AdsDisabled);
+			Assert.Equal(100, g.Player.Coins);
 			Assert.False(Ads.BannerVisible || game.BanAdsPopUp.activeSelf);
 			Assert.True(game.showDisabledTextPopUp.activeSelf);
 			Assert.Equal("Ads are now off for a day. Enjoy your game!", game.disableAdsTextFromServer.text);
@@ -298,13 +298,13 @@ namespace Tests
 		{
 			using var g = new GameSession();
 			g.PlayAsReturningPlayer();
-			g.Server.SetCoins("fb-riya-sen", 100);
+			g.Server.SetCoins(GameSession.PlayerId, 100);
 			GameSession.Click("Canvas", "GetCoinsButtonClicked");
 			GameSession.Click("Canvas", "DisableAdsButtonPressed");
 			GameSession.Click("Canvas", "DisAbleAdforCoins");
 			Assert.True(Game.insufficientPopup.activeSelf && !Game.BanAdsPopUp.activeSelf);
 			Assert.DoesNotContain("POST /v1/disable_ad", g.Server.Requests);
-			Assert.False(Me(g).AdsDisabled);
+			Assert.False(g.Player.AdsDisabled);
 		}
 
 		// J18: each web view opens on its URL with its margins, visible; the close buttons destroy it.
@@ -315,7 +315,7 @@ namespace Tests
 			g.PlayAsReturningPlayer();
 			string Url() { var w = GameSession.Get<WebViewObject>("WebViewObject"); Assert.True(w.visible); Assert.Equal(new[] { 5, 240, 5, 274 }, w.margins); return w.url; }
 			void Closed() { Assert.Null(GameObject.Find("WebViewObject")); Assert.Null(GameObject.Find("SampleWebView(Clone)")); }
-			string token = Me(g).Token;
+			string token = g.Player.Token;
 
 			GameSession.Click("Canvas", "InstallButtonClicked");
 			Assert.Equal(g.Server.Url + "/offerwall?key1=" + token + "&imei=" + Device.Imei + "&appid=4", Url());

@@ -12,8 +12,7 @@ namespace Tests
 	// J6-J11: the game scene's start, paid and practice rounds, levels, game over and revival.
 	public class GameRoundTests
 	{
-		const string Fb = "fb-riya-sen", Init = "GET /v1/method17", End = "POST /v1/method18", Score = "POST /v1/method4";
-		static GameManager Game => Get<GameManager>("Canvas");
+		const string Init = "GET /v1/method17", End = "POST /v1/method18", Score = "POST /v1/method4";
 		static int Count(GameSession g, string request) { return g.Server.Requests.Count(r => r == request); }
 		static string[] Days(string field) { return Enumerable.Range(1, 7).Select(i => ((Text)typeof(GameManager).GetField(string.Format(field, i)).GetValue(Game)).text).ToArray(); }
 		static string[] Texts(params Text[] texts) { return texts.Select(t => t.text).ToArray(); }
@@ -42,8 +41,8 @@ namespace Tests
 		public void SceneStartFillsScoresShopAndDailyBonusFromServer()
 		{
 			using var g = new GameSession();
-			g.Server.SetCoins(Fb, 340);
-			var player = g.Server.GetPlayer(Fb);
+			g.Server.SetCoins(PlayerId, 340);
+			var player = g.Player;
 			player.Points = 700;
 			player.ClaimedDays.AddRange(new[] { 1, 2 });
 			Push.UserId = "os-riya";
@@ -124,7 +123,7 @@ namespace Tests
 		public void PaidRoundNeedsSeventyFiveCoins()
 		{
 			using var g = new GameSession();
-			g.Server.SetCoins(Fb, 74);
+			g.Server.SetCoins(PlayerId, 74);
 			g.PlayAsReturningPlayer();
 			Click("Canvas", "PlayButtonClicked");
 			Click("Canvas", "RealGamePlayButtonClicked");
@@ -133,7 +132,7 @@ namespace Tests
 			Assert.Equal(0, Count(g, Init));
 
 			Click("Canvas", "CloseInsufficientPopUp");
-			g.Server.SetCoins(Fb, 75);
+			g.Server.SetCoins(PlayerId, 75);
 			Host.Pause(false);
 			Host.Settle();
 			Click("Canvas", "PlayButtonClicked");
@@ -254,7 +253,7 @@ namespace Tests
 			var game = Game;
 			Click("Canvas", "GameOver");
 			Assert.Equal(new[] { End, Score }, g.Server.Requests.Where(r => r == End || r == Score));
-			Assert.Equal(1, g.Server.GetPlayer(Fb).Points);
+			Assert.Equal(1, g.Player.Points);
 			Assert.True(game.GameOverScreen.activeSelf);
 			Assert.Equal(new[] { "1", "2", "1", "4", "200" }, Texts(game.scoreDisplayed, game.boosterScore, game.bestSocre, game.rankDisplayed, game.totalCoinsText));
 			Assert.True(game.soundManager.failSound.isPlaying);
@@ -315,7 +314,7 @@ namespace Tests
 			Click("Canvas", "GameOver");
 			var game = Game;
 			Click("Canvas", "ContinueClicked");
-			Assert.Equal(150, g.Server.GetPlayer(Fb).Coins);
+			Assert.Equal(150, g.Player.Coins);
 			Assert.Equal(1, DeviceData.ReviveCount);
 			Assert.True(game == null);
 			Assert.Equal("LEVEL: 3", Game.levelTopScreen.text);
@@ -325,7 +324,7 @@ namespace Tests
 			Assert.False(Game.RevivalPopUp.activeSelf);
 			Assert.True(Game.GameOverScreen.activeSelf);
 			Assert.Equal("2", Game.scoreDisplayed.text);
-			Assert.Equal(2, g.Server.GetPlayer(Fb).Points);
+			Assert.Equal(2, g.Player.Points);
 		}
 
 		[Fact]
@@ -336,12 +335,12 @@ namespace Tests
 			StartPaidRound();
 			Moves(1 + 2);
 			Click("Canvas", "GameOver");
-			g.Server.SetCoins(Fb, 20);
+			g.Server.SetCoins(PlayerId, 20);
 			Click("Canvas", "ContinueClicked");
 			Assert.Equal(0, DeviceData.ReviveCount);
-			Assert.Equal(20, g.Server.GetPlayer(Fb).Coins);
+			Assert.Equal(20, g.Player.Coins);
 			Assert.True(Game.GameOverScreen.activeSelf);
-			Assert.Equal(2, g.Server.GetPlayer(Fb).Points);
+			Assert.Equal(2, g.Player.Points);
 		}
 
 		[Fact]
@@ -351,7 +350,7 @@ namespace Tests
 			g.PlayAsReturningPlayer();
 			StartPaidRound();
 			Moves(1 + 2);
-			g.Server.SetCoins(Fb, 30);
+			g.Server.SetCoins(PlayerId, 30);
 			Host.Pause(false);
 			Click("Canvas", "GameOver");
 			var game = Game;
@@ -362,16 +361,16 @@ namespace Tests
 
 			Ads.Loaded.Add(Appodeal.REWARDED_VIDEO);
 			Click("Canvas", "ShowAd");
-			Assert.Equal(55, g.Server.GetPlayer(Fb).Coins);
+			Assert.Equal(55, g.Player.Coins);
 			Assert.Equal(new[] { true, false, false }, new[] { game.revival3PopupContinue, game.watchandEarn3Popup, game.buyNowRevivalButton }.Select(b => b.interactable));
 			Click("Canvas", "ContinueClicked");
-			Assert.Equal(5, g.Server.GetPlayer(Fb).Coins);
+			Assert.Equal(5, g.Player.Coins);
 
 			Click("Canvas", "GameOver");
 			Assert.False(Game.revival3PopupContinue.interactable);
 			Store.Pays = true;
 			Click("Canvas", "BuyNowRevivalPopUp");
-			Assert.Equal(505, g.Server.GetPlayer(Fb).Coins);
+			Assert.Equal(505, g.Player.Coins);
 			Assert.True(Game.revival3PopupContinue.interactable);
 		}
 
@@ -415,7 +414,7 @@ namespace Tests
 			Click("Canvas", "FinishPractice");
 			Assert.True(Game.GameOverScreen.activeSelf);
 			Assert.Equal(0, Count(g, End) + Count(g, Score));
-			Assert.Equal(0, g.Server.GetPlayer(Fb).Points);
+			Assert.Equal(0, g.Player.Points);
 		}
 	}
 }

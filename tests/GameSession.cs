@@ -15,7 +15,11 @@ namespace Tests
 	/// </summary>
 	public class GameSession : IDisposable
 	{
+		/// <summary>The Facebook id of the player PlayAsReturningPlayer signs in.</summary>
+		public const string PlayerId = "fb-riya-sen";
 		public readonly GameServer.Server Server = new GameServer.Server();
+		public GameServer.Player Player { get { return Server.GetPlayer(PlayerId); } }
+		public static GameManager Game { get { return Get<GameManager>("Canvas"); } }
 
 		public GameSession()
 		{

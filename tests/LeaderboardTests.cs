@@ -27,7 +27,7 @@ namespace Tests
 		{
 			using var g = new GameSession();
 			g.PlayAsReturningPlayer();
-			g.Server.GetPlayer("fb-riya-sen").Points = 700;
+			g.Player.Points = 700;
 			GameSession.Click("LeaderboardButton", "LeaderboardShow");
 			var today = new[] { "1 Asha Rao 1800 500", "2 Lucas Martin 1250 300", "3 Riya Sen 700 200", "4 Emma Tremblay 600 100" };
 			Assert.Equal(today, Rows());
@@ -160,7 +160,7 @@ namespace Tests
 			Assert.Equal(count, g.Server.Requests.Count);
 			Assert.Empty(heard);
 			Assert.Contains(Host.Log, l => l.message == "leaderbordnot found");
-			Assert.Equal(20, g.Server.GetPlayer("fb-riya-sen").Points);
+			Assert.Equal(20, g.Player.Points);
 			Assert.Empty(GameSession.Exceptions());
 		}
 

@@ -5,6 +5,7 @@ using Standin;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.GameSession;
 
 namespace Tests
 {
@@ -12,7 +13,6 @@ namespace Tests
 	{
 		static readonly string[] PushKeys = { "PushKey", "PushOneTitle", "PushOneText", "button_text", "image_url", "download_url", "extra_text", "id" };
 
-		static GameManager Game { get { return GameSession.Get<GameManager>("Canvas"); } }
 
 		/// <summary>The app quits and is launched again; the kept splash objects stay, the game scene loads anew.</summary>
 		static void Relaunch()
@@ -49,7 +49,7 @@ namespace Tests
 		{
 			using var g = new GameSession();
 			g.PlayAsReturningPlayer();
-			string code = g.Server.GetPlayer("fb-riya-sen").InviteCode, store = "https://play.google.com/store/apps/details?id=com.mivivel.wallet";
+			string code = g.Player.InviteCode, store = "https://play.google.com/store/apps/details?id=com.mivivel.wallet";
 			var cases = new (string kind, string popUp, string button, string url)[]
 			{
 				("display_notification", "displayNotification", "Canvas CloseDisplayNotification", null),
@@ -243,7 +243,7 @@ namespace Tests
 			GameSession.Click("Canvas", "FreeCoinsButtonPressed");
 			var gm = Game;
 			Assert.True(gm.freeCoinScreen.activeSelf);
-			Assert.Equal(g.Server.GetPlayer("fb-riya-sen").InviteCode, gm.inviteCodeText.text);
+			Assert.Equal(g.Player.InviteCode, gm.inviteCodeText.text);
 			Assert.Equal("Invite your friends with your invite code and earn coins when they join.", gm.friendInviteText.text);
 			Assert.Equal(new[] { "Watch a short video to earn coins.", "Install a partner app to earn coins.", "Invite a friend to earn coins." },
 				new[] { gm.appInstallText.text, gm.watchVideoFullText.text, gm.subTextForAppInstall.text });

@@ -5,7 +5,6 @@ namespace Tests
 {
 	public class ServerCallsTests
 	{
-		const string Riya = "fb-riya-sen";
 
 		/// <summary>Makes a call of the signed-in player's WebViewInterface and checks that its callback is answered once.</summary>
 		static void Call(Action<WebViewInterface.Callback> call)
@@ -51,7 +50,7 @@ namespace Tests
 			Assert.True(web._bHistory);
 			Assert.Equal(new[] { "PAYTM", "PAYPAL" }, web.payTMTransactionType);
 			Assert.Equal(new[] { 10f, 5f }, web.payTMAmount);
-			Assert.Equal(35, g.Server.GetPlayer(Riya).Wallet);
+			Assert.Equal(35, g.Player.Wallet);
 
 			Call(web.myYesterdayStatus);
 			Assert.Equal(("YESTERDAY", "You finished third yesterday and won Rs.300.", 300, 1, true),
@@ -63,7 +62,7 @@ namespace Tests
 			Assert.Equal(new[] { "Asha Rao", "Lucas Martin" }, web.PrevSessionPlayerName);
 			Call(cb => web.Update_Feedback("riya@example.com", "Lovely rounds", cb));
 			Assert.True(web._IsFeedbackRecieved);
-			Assert.Equal(new[] { "riya@example.com: Lovely rounds" }, g.Server.GetPlayer(Riya).Feedback);
+			Assert.Equal(new[] { "riya@example.com: Lovely rounds" }, g.Player.Feedback);
 
 			float coins = web.playerCoins;
 			Call(cb => web.BonusCollectedAPI("40", cb));
@@ -71,17 +70,17 @@ namespace Tests
 			Assert.NotEqual(0, web._bonus_coins);
 			Call(web.SpinCoinsCollectedAPI);
 			Assert.Equal(coins + 40 + web._bonus_coins, web.playerCoins);
-			Assert.Equal(web.playerCoins, g.Server.GetPlayer(Riya).Coins);
+			Assert.Equal(web.playerCoins, g.Player.Coins);
 
 			web._country_id = 3;
 			web._usedReferalCode = "LUCAS02";
 			Call(cb => web.Update_Country(cb, 3, "LUCAS02"));
 			Assert.Equal((200, "Your country is saved. Welcome aboard!", "Rs", 1400, 500),
 				(web.statusCountry, web.succ_message, web.currency_text, web.total_prize, web.top_prize));
-			Assert.Equal((3, "LUCAS02"), (g.Server.GetPlayer(Riya).CountryId, g.Server.GetPlayer(Riya).UsedInvite));
+			Assert.Equal((3, "LUCAS02"), (g.Player.CountryId, g.Player.UsedInvite));
 			Call(web.Disabled_Ads);
 			Assert.True(web._disable_ads);
-			Assert.True(g.Server.GetPlayer(Riya).AdsDisabled);
+			Assert.True(g.Player.AdsDisabled);
 			Call(web.Wallet_Check);
 			Assert.Equal("GET /v1/method9", g.Server.Requests[^1]);
 			Assert.Empty(GameSession.Exceptions());
@@ -96,8 +95,8 @@ namespace Tests
 			var web = WebViewInterface._Instance;
 			Call(cb => web.PayTm_Recharge("5550100000", "500", cb));
 			Assert.Equal(("402", false, "The amount is above your wallet balance."), (web._PayTmRequestStatus, web.IsPayTmDataRecieved, web._PayTmMsg));
-			Assert.Equal(50, g.Server.GetPlayer(Riya).Wallet);
-			Assert.Empty(g.Server.GetPlayer(Riya).Transfers);
+			Assert.Equal(50, g.Player.Wallet);
+			Assert.Empty(g.Player.Transfers);
 		}
 	}
 }

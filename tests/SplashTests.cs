@@ -118,7 +118,7 @@ namespace Tests
 				Assert.Equal("SORRY! | Looks like your device is rooted, you will not be able to play our game on a rooted device.", PopUp);
 				Assert.Equal(new[] { "CloseButton" }, PopUpButtons());
 				Assert.True(Splash.fbButton.interactable);
-				Assert.Null(g.Server.GetPlayer("fb-riya-sen"));
+				Assert.Null(g.Player);
 			}
 			finally { if (made) Directory.Delete("/su", true); else File.Delete(su); }
 		}
@@ -142,7 +142,7 @@ namespace Tests
 			Assert.False(s.countrySelectionScreen.activeSelf);
 
 			g.Server.NotificationFlag = 3;
-			g.Server.GetPlayer("fb-riya-sen").CountryId = 2;
+			g.Player.CountryId = 2;
 			GameSession.Click("Canvas", "FbLogin");
 			Assert.Equal(Scenes.Game, Host.ActiveScene);
 			Assert.DoesNotContain("GET /v1/country_list", g.Server.Requests);
@@ -156,7 +156,7 @@ namespace Tests
 			var s = SignInFirstTimer(g);
 			s.dropDown.value = 2;
 			GameSession.Click("Canvas", "SetCountry");
-			Assert.Equal(2, g.Server.GetPlayer("fb-riya-sen").CountryId);
+			Assert.Equal(2, g.Player.CountryId);
 			Assert.True(s.responsePopUp.activeSelf);
 			Assert.Equal("Your country is saved. Welcome aboard!", s.responseText.text);
 			GameSession.Click("Canvas", "OkButtonClicked");
@@ -178,7 +178,7 @@ namespace Tests
 			s.inviteCodeInputfield.text = "NOPE99";
 			GameSession.Click("Canvas", "SetCountry");
 			Assert.Equal("Please choose a valid country and a valid invite code.", s.responseText.text);
-			Assert.Equal(0, g.Server.GetPlayer("fb-riya-sen").CountryId);
+			Assert.Equal(0, g.Player.CountryId);
 			GameSession.Click("Canvas", "OkButtonClicked");
 			Assert.False(s.responsePopUp.activeSelf);
 			Assert.True(s.countrySelectionScreen.activeSelf);
@@ -186,8 +186,8 @@ namespace Tests
 
 			s.inviteCodeInputfield.text = "LUCAS02";
 			GameSession.Click("Canvas", "SetCountry");
-			Assert.Equal("LUCAS02", g.Server.GetPlayer("fb-riya-sen").UsedInvite);
-			Assert.Equal(1, g.Server.GetPlayer("fb-riya-sen").CountryId);
+			Assert.Equal("LUCAS02", g.Player.UsedInvite);
+			Assert.Equal(1, g.Player.CountryId);
 		}
 
 		// J4
@@ -278,7 +278,7 @@ namespace Tests
 			g.Launch();
 			GameSession.Click("Canvas", "FbLogOut");
 			Assert.NotNull(GameObject.Find("FBinitObj"));
-			Assert.NotNull(g.Server.GetPlayer("fb-riya-sen"));
+			Assert.NotNull(g.Player);
 			Assert.Equal(0, FacebookAccount.LoggedOut);
 			GameSession.Click("Canvas", "FbLogOut");
 			Assert.Equal(1, FacebookAccount.LoggedOut);
