@@ -91,6 +91,7 @@ namespace Example
 					foreach (var root in Host.SceneObjects().Where(g => g.transform.parent == null && g.activeInHierarchy)) Show(root, "  ");
 					break;
 				case "quit": return true;
+				case "relaunch": Host.Quit(); Host.Relaunch(); break;
 				default: throw new ArgumentException("unknown command " + c[0]);
 			}
 			return false;

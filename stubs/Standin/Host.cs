@@ -118,15 +118,11 @@ namespace Standin
 		/// <summary>A fresh app: no objects, prefs, log, time or input, and the game's statics as at start.</summary>
 		public static void Reset(params Assembly[] gameAssemblies)
 		{
-			objects.Clear(); coroutines.Clear(); invokes.Clear(); tickers.Clear(); nextFrame.Clear(); destroyQueue.Clear();
 			sceneBuilders.Clear(); sceneOrder.Clear();
-			pendingScene = null; ActiveScene = null; sceneLoadedOnce = false; building = false;
-			Log.Clear(); OpenedUrls.Clear(); QuitRequested = false; FrameCount = 0;
-			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
+			Log.Clear(); OpenedUrls.Clear();
 			PlayerPrefs.DeleteAll();
-			Input.Reset();
 			Device.Reset();
-			FacebookAccount.Reset(); Push.Reset(); Ads.Reset(); Store.Reset();
+			FacebookAccount.Reset(); Push.Reset(); Store.Reset();
 			if (staticSnapshot == null)
 			{
 				staticSnapshot = new List<(FieldInfo, object)>();
@@ -134,6 +130,26 @@ namespace Standin
 					foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 						if (!f.IsLiteral && !f.IsInitOnly) staticSnapshot.Add((f, f.GetValue(null)));
 			}
+			NewProcess();
+		}
+
+		/// <summary>The app starts again on the same phone: the prefs, the phone, its accounts, the log and the
+		/// scenes stay; objects, coroutines, Invoke, time, input, the SDKs' session and the game's statics start
+		/// afresh, and the first scene loads.</summary>
+		public static void Relaunch()
+		{
+			NewProcess();
+			LoadFirstScene(sceneOrder[0]);
+		}
+
+		static void NewProcess()
+		{
+			objects.Clear(); coroutines.Clear(); invokes.Clear(); tickers.Clear(); nextFrame.Clear(); destroyQueue.Clear();
+			pendingScene = null; ActiveScene = null; sceneLoadedOnce = false; building = false;
+			QuitRequested = false; FrameCount = 0;
+			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
+			Input.Reset();
+			Facebook.Unity.FB.Reset(); OneSignal.builder = null; Ads.Reset();
 			foreach (var (f, v) in staticSnapshot) f.SetValue(null, v);
 		}
 
