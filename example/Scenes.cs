@@ -15,6 +15,8 @@ namespace Example
 	public static class Scenes
 	{
 		public const string Splash = "Splash", Game = "StopTheWheel";
+		/// <summary>The invitation the share pop-up sends, as the designer sets it on WebViewInterface.</summary>
+		public const string ShareMessage = "Come and play with me: stop the wheel on the right colour and win coins!";
 
 		/// <summary>Registers both scenes; WebViewInterface talks to the server at this URL.</summary>
 		public static void Register(string serverUrl)
@@ -34,6 +36,7 @@ namespace Example
 			var kept = Make("WebViewInterface");
 			var web = kept.AddComponent<WebViewInterface>();
 			web.URL = serverUrl;
+			web._shareMessage = ShareMessage;
 			kept.AddComponent<AdtixInitializer>();
 			kept.AddComponent<GoogleAnalyticsV4>();
 			kept.AddComponent<OneSignalInitializer>();

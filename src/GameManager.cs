@@ -1844,15 +1844,13 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
     public void onRewardedVideoFinished(int amount, string name)
     {
         pleaseWait.SetActive(false);
-        // With the free-coins screen open, both conditions hold, so the ad reward request is sent
-        // twice.
         if (getCoinsScreen.activeSelf || freeCoinScreen.activeSelf)
 
         {
             WebViewInterface._Instance.Watched_Ad_For_Coins(AdWatchedCallback, true);
         }
 
-        if (RevivalPopup3Button.activeSelf || freeCoinScreen.activeSelf)
+        else if (RevivalPopup3Button.activeSelf || freeCoinScreen.activeSelf)
         {
             WebViewInterface._Instance.Watched_Ad_For_Coins(AdWatchedCallback, true);
         }
@@ -1867,7 +1865,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
             WebViewInterface._Instance.Watched_Ad_For_Coins(AdWatchedCallback, true);
         }
 
-        if (RevivalPopup3Button.activeSelf || freeCoinScreen.activeSelf)
+        else if (RevivalPopup3Button.activeSelf || freeCoinScreen.activeSelf)
         {
             WebViewInterface._Instance.Watched_Ad_For_Coins(AdWatchedCallback, true);
         }

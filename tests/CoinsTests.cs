@@ -89,13 +89,16 @@ namespace Tests
 			Assert.Equal("200", Game.totalCoinsText.text);
 		}
 
-		// J13: with the coin screen open a finished rewarded video adds the reward; the flying text shows for 1.5 s.
-		[Fact]
-		public void RewardedVideoOnCoinScreenAddsRewardAndShowsFlyingText()
+		// J13: with the coin screen or the free-coins screen open a finished rewarded video adds the reward once;
+		// the flying text shows for 1.5 s.
+		[Theory]
+		[InlineData("GetCoinsButtonClicked")]
+		[InlineData("FreeCoinsButtonPressed")]
+		public void RewardedVideoOnCoinScreensAddsRewardOnceAndShowsFlyingText(string openScreen)
 		{
 			using var g = new GameSession();
 			g.PlayAsReturningPlayer();
-			GameSession.Click("Canvas", "GetCoinsButtonClicked");
+			GameSession.Click("Canvas", openScreen);
 			GameSession.Click("Canvas", "ShowAdFreeCoins");
 			Assert.Empty(Ads.Shown);
 			Assert.False(Game.pleaseWait.activeSelf);

@@ -119,14 +119,13 @@ namespace Tests
 			SceneManager.LoadScene(Example.Scenes.Game);
 			Host.Settle();
 			popUp = OpenSharePopUp();
-			WebViewInterface._Instance._shareMessage = "Play with me, invite code INV1004";
 			GameSession.Click("SharePopUp", "OnShare");
 			var chooser = Assert.Single(Device.StartedActivities);
 			Assert.Equal("Share Via", chooser.fields["android.intent.extra.TITLE"]);
 			var send = (AndroidJavaObject)chooser.fields["android.intent.extra.INTENT"];
 			Assert.Equal("android.intent.action.SEND", send.fields["action"]);
 			Assert.Equal("Jump Ninja", send.fields["android.intent.extra.SUBJECT"]);
-			Assert.Equal("Play with me, invite code INV1004", send.fields["android.intent.extra.TEXT"]);
+			Assert.Equal(Example.Scenes.ShareMessage, send.fields["android.intent.extra.TEXT"]);
 			Assert.True(popUp == null);
 		}
 

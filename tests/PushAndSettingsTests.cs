@@ -245,7 +245,7 @@ namespace Tests
 			Assert.True(gm.freeCoinScreen.activeSelf);
 			Assert.Equal(g.Player.InviteCode, gm.inviteCodeText.text);
 			Assert.Equal("Invite your friends with your invite code and earn coins when they join.", gm.friendInviteText.text);
-			Assert.Equal(new[] { "Watch a short video to earn coins.", "Install a partner app to earn coins.", "Invite a friend to earn coins." },
+			Assert.Equal(new[] { "Install a partner app to earn coins.", "Watch a short video to earn coins.", "Open the app once after installing it and the coins are added." },
 				new[] { gm.appInstallText.text, gm.watchVideoFullText.text, gm.subTextForAppInstall.text });
 			GameSession.Click("Canvas", "FreeCoinsClosed");
 			Assert.False(gm.freeCoinScreen.activeSelf);

@@ -1,7 +1,8 @@
-// Plain stand-in of the game's server (a game's server is not rebuilt here). It answers the endpoints
-// of shared/ENDPOINTS.md over HTTP on 127.0.0.1, from in-memory state and the small data file
-// data/server.json. Replies are JSON objects whose keys come in the order the client's parser needs,
-// written by hand (no escapes) so that the token stays the plain base64 text.
+// Plain stand-in of the game's server (a game's server is not rebuilt here). It answers the /v1/
+// endpoints that the client's WebViewInterface calls, over HTTP on 127.0.0.1, from in-memory state
+// and the small data file data/server.json. Replies are JSON objects whose keys come in the order
+// the client's parser needs, written by hand (no escapes) so that the token stays the plain base64
+// text.
 using System;
 using System.Collections;
 using System.Collections.Generic;
