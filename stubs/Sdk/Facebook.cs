@@ -85,6 +85,6 @@ namespace Standin
 			User = new Dictionary<string, string> { { "id", id ?? "fb-" + name.ToLowerInvariant().Replace(' ', '-') }, { "name", name }, { "email", email }, { "gender", gender }, { "birthday", birthday } };
 		}
 
-		internal static void Reset() { User = null; LoggedOut = 0; Facebook.Unity.FB.Reset(); }
+		internal static void Reset() { User = null; LoggedOut = 0; }
 	}
 }

@@ -77,7 +77,7 @@ namespace Standin
 
 		internal static void Reset()
 		{
-			OneSignal.builder = null; Subscribed = true; SyncedEmail = null; Tags.Clear();
+			Subscribed = true; SyncedEmail = null; Tags.Clear();
 			UserId = "os-user-1"; PushToken = "push-token-1";
 		}
 	}
