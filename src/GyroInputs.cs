@@ -22,6 +22,7 @@ public class GyroInputs : MonoBehaviour
     {
 
         myGyroScope = Input.gyro;
+        myGyroScope.enabled = true;
         my_attitude = myGyroScope.attitude;
         my_enabled = myGyroScope.enabled;
         my_gravity = myGyroScope.gravity;
@@ -50,7 +51,7 @@ public class GyroInputs : MonoBehaviour
     {
 
         // Concatenating a null list adds empty text instead of throwing.
-        Debug.Log(pQn + " : " + pbol + " : " + v3list + " : " + pFloat);
+        Debug.Log(pQn + " : " + pbol + " : " + (v3list == null ? "" : string.Join(", ", v3list)) + " : " + pFloat);
 
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 
 public class JSONParsing : MonoBehaviour {
 
@@ -70,9 +71,8 @@ public class JSONParsing : MonoBehaviour {
 			break;
 		case "EmbeddedObject" :
 			EmbeddedObject = obj.str;
-			// Strips all backslashes so the inner text parses as JSON; backslashes inside its
-			// values are lost too.
-			string tr = EmbeddedObject.Replace ("\\", string.Empty);
+			// Unescapes one level so the inner text parses as JSON; escapes inside its values stay.
+			string tr = Regex.Unescape (EmbeddedObject);
 			JSONObject j = new JSONObject (tr);
 			accessData (j);
 			Debug.Log (tr);
@@ -80,7 +80,7 @@ public class JSONParsing : MonoBehaviour {
 			break;
 		case "field" :
 			Debug.Log(obj.type);
-			field = obj.str;
+			field = Regex.Unescape (obj.str);
 			Debug.Log ("field is: " + field);
 			break;
 		}

@@ -49,5 +49,6 @@ public IEnumerator RealLoadImage(string url)
 			sprite = Sprite.Create(imageURLWWW.texture, new Rect(0, 0, 400, 400), Vector2.zero);
 			appImg.sprite = sprite;
 		}
+        imageURLWWW.Dispose();
     }
 }

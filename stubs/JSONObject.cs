@@ -1,8 +1,7 @@
 // Replacement of the JSONObject library that the scripts parse and build JSON with (outside code,
 // written here from its callers). Keys keep their order; `str` keeps escape sequences as written
-// (callers unescape themselves); Print(false) writes compact JSON. It never throws on bad text: a
-// quote ends a string only where a separator follows it, so text whose inner quotes lost their
-// backslashes still reads.
+// (callers unescape themselves); Print(false) writes compact JSON. It never throws on bad text: it
+// stops reading where the text goes wrong.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -118,12 +117,7 @@ public class JSONObject
 		{
 			char c = s[at];
 			if (c == '\\' && at + 1 < s.Length) { sb.Append(c).Append(s[at + 1]); at += 2; continue; }
-			if (c == '"')
-			{
-				int next = at + 1;
-				Skip(s, ref next);
-				if (next >= s.Length || ",:}]".IndexOf(s[next]) >= 0) { at++; return sb.ToString(); }
-			}
+			if (c == '"') { at++; return sb.ToString(); }
 			sb.Append(c);
 			at++;
 		}

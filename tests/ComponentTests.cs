@@ -131,7 +131,7 @@ namespace Tests
 			gyro.gravity = Vector3.zero;
 			Host.Frame();
 			Assert.Equal(v, inputs.myVec3List);
-			Assert.Equal("(0.1, 0.2, 0.3, 0.9) : True : " + inputs.myVec3List + " : 0.05", Host.Log.Single().message);
+			Assert.Equal("(0.1, 0.2, 0.3, 0.9) : True : (0.0, -9.8, 0.0), (1.0, 2.0, 3.0), (4.0, 5.0, 6.0), (7.0, 8.0, 9.0) : 0.05", Host.Log.Single().message);
 		}
 
 		// J36: keys logged depth first, nested before their parent; the embedded object's field read back.

@@ -11,7 +11,7 @@ using Standin;
 
 namespace UnityEngine
 {
-	public class WWW
+	public class WWW : IDisposable
 	{
 		internal static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -36,6 +36,9 @@ namespace UnityEngine
 			text = Encoding.UTF8.GetString(bytes);
 			error = failure ?? (status >= 400 ? status + " " + (HttpStatusCode)status : null);
 		}
+
+		/// <summary>The reply is read whole when the request is made: nothing is left to release.</summary>
+		public void Dispose() { }
 
 		internal static void Send(HttpRequestMessage request, IEnumerable<KeyValuePair<string, string>> headers, out int status, out byte[] body, out string failure)
 		{
