@@ -11,8 +11,7 @@ public class WebCall : MonoBehaviour {
 		public WebViewInterface _WVinterfaceInstance;
 
 		/// <summary>
-		/// Stays null until Start runs on an instance whose bridge field was left empty in the
-		/// Inspector.
+		/// Stays null until Start runs.
 		/// </summary>
 		public static WebCall Instance {
 				get {
@@ -21,11 +20,12 @@ public class WebCall : MonoBehaviour {
 		}
 
 		/// <summary>
-		/// Registers itself as the instance only when no bridge was assigned beforehand.
+		/// Registers itself as the instance; takes WebViewInterface._Instance as the bridge when none
+		/// was assigned in the Inspector.
 		/// </summary>
 		void Start() {
+				mInstance = this;
 				if (_WVinterfaceInstance == null) {
-						mInstance = this;
 						_WVinterfaceInstance = WebViewInterface._Instance;
 				}
 		}
@@ -163,14 +163,16 @@ public class WebCall : MonoBehaviour {
 		/// </summary>
 		void responsestr(string pstr) {
 				Debug.Log(pstr);
-				mCallback.Invoke(pstr);
+				if (mCallback != null)
+						mCallback.Invoke(pstr);
 		}
 		/// <summary>
 		/// Replies that carry no data end here, so callers always get the literal "TRUE" rather
 		/// than server content.
 		/// </summary>
 		void response() {
-				mCallback.Invoke("TRUE");
+				if (mCallback != null)
+						mCallback.Invoke("TRUE");
 				Debug.Log("Response recieved");
 		}
 }

@@ -14,7 +14,7 @@ public class WebViewInterface : MonoBehaviour
     public bool _FOR_TESTING_API;
 
     [Space(10)]
-    public string URL = "http://games.rewards.example";
+    public string URL = "https://games.rewards.example";
 
     public Dictionary<int, string> idCountry = new Dictionary<int, string>();
     public List<string> countryList = new List<string>();
@@ -948,6 +948,7 @@ public class WebViewInterface : MonoBehaviour
             if (www.text.Length > 0)
             {
                 ProcesGetPushLink(www.text, pCallback);
+                pCallback();
             }
             else
             {
@@ -1000,7 +1001,6 @@ public class WebViewInterface : MonoBehaviour
                 _oneSignalLink = jObj.str;
             break;
         }
-        pCallback();
     }   
     
     public void DisableAds_By_Coins(Callback pCallback)
@@ -1053,7 +1053,7 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.ARRAY:
             foreach (JSONObject j in obj.list)
             {
-                accessUpdatePoints(j, pCallback);
+                accessDisableAdsByCoins(j, pCallback);
             }
             break;
             case JSONObject.Type.STRING:
@@ -2348,7 +2348,6 @@ public class WebViewInterface : MonoBehaviour
                 else
                 {
                     _IsDataRecieved = false;
-                pCallback();
                 }
             }
             break;
@@ -4192,6 +4191,7 @@ public class WebViewInterface : MonoBehaviour
     
 	public void Get_Bonus_Amounts(Callback pCallback)
     {
+        bonusList.Clear();
         WWWForm form = new WWWForm();
         Dictionary<string, string> headers = form.headers;
         headers["APP-KEY"] = EncryptToken(_Token, 1);

@@ -163,6 +163,34 @@ namespace Tests
 			Assert.Empty(GameSession.Exceptions());
 		}
 
+		// A key used before any request stored a callback: the reply reaches no one, and nothing throws.
+		[Fact]
+		public void ApiPanelKeyBeforeAnyRequestThrowsNothing()
+		{
+			using var g = new GameSession();
+			g.PlayAsReturningPlayer();
+			WebCall.Instance.OnButtonClick("checkinternet");
+			WebCall.Instance.OnButtonClick("getpoints");
+			Host.Settle();
+			Assert.Empty(GameSession.Exceptions());
+		}
+
+		// A WebCall whose bridge the designer set in the Inspector is still the instance the leaderboard uses.
+		[Fact]
+		public void LeaderboardWorksWhenTheBridgeIsSetInTheInspector()
+		{
+			using var g = new GameSession();
+			PlayerPrefs.SetInt("FirstTimerFB1", 12);
+			FacebookAccount.Set("Riya Sen", "riya@example.com");
+			Host.LoadFirstScene(Example.Scenes.Splash);
+			for (int i = 0; i < 3000 && Host.ActiveScene != Example.Scenes.Game; i++) Host.Frame();
+			GameSession.Get<WebCall>("Canvas")._WVinterfaceInstance = WebViewInterface._Instance;
+			Host.Settle();
+			GameSession.Click("LeaderboardButton", "LeaderboardShow");
+			Assert.Equal(3, Rows().Length);
+			Assert.Empty(GameSession.Exceptions());
+		}
+
 		// Two requests in a row: both replies reach the callback stored last.
 		[Fact]
 		public void RepliesGoToTheCallbackStoredLast()

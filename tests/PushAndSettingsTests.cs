@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using Example;
 using Standin;
 using UnityEngine;
@@ -87,6 +90,30 @@ namespace Tests
 			Relaunch();
 			Assert.True(Game.inAppNotification.activeSelf);
 			Assert.Equal(new[] { "Rs.30", "3000", "2000", "05:59:59" }, new[] { Game.inAppAmountText.text, Game.inAppOfferCoinsText.text, Game.inAppOriginalCoinsText.text, Game.inAppTimeLeft.text });
+		}
+
+		// J19: a push link reply with more keys than the link opens the link once, after it is read.
+		[Fact]
+		public void PushLinkReplyWithSeveralKeysOpensTheLinkOnce()
+		{
+			using var g = new GameSession();
+			g.PlayAsReturningPlayer();
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			using var server = new HttpListener();
+			server.Prefixes.Add(url + "/");
+			server.Start();
+			server.BeginGetContext(r =>
+			{
+				var c = server.EndGetContext(r);
+				c.Response.OutputStream.Write(Encoding.UTF8.GetBytes("{\"status\":200,\"link\":\"https://store.example/apps/partner-game\"}"));
+				c.Response.Close();
+			}, null);
+			WebViewInterface._Instance.URL = url;
+			GameSession.Click("Canvas", "NotificationDownloadButtonClicked");
+			Assert.Equal(new[] { "https://store.example/apps/partner-game" }, Host.OpenedUrls);
 		}
 
 		// J19: a push carrying several kinds is stored as the first kind of the handler's order, and only that pop-up shows.
