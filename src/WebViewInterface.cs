@@ -3670,6 +3670,7 @@ public class WebViewInterface : MonoBehaviour
         {
                 Get_Points(pCallback);
         }
+        www.Dispose();
     }
 
     IEnumerator WaitforSpinCoinsCollectedRequest(UnityWebRequest www, Callback pCallback)
@@ -3679,6 +3680,7 @@ public class WebViewInterface : MonoBehaviour
        {
          Get_Points(pCallback);
        }
+       www.Dispose();
     }
 
 	IEnumerator HourlySessionRequest(WWW www, Callback pCallback)

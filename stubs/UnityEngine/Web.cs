@@ -86,7 +86,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		readonly HttpRequestMessage request;
 		readonly Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -109,6 +109,8 @@ namespace UnityEngine.Networking
 			isDone = true;
 			return new AsyncOperation();
 		}
+
+		public void Dispose() { request.Dispose(); }
 	}
 }
 
