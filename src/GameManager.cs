@@ -2573,9 +2573,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
                 slashNormalScore.SetActive(true);
                 boosterGameOver.gameObject.SetActive(true);
             }
-            // This line runs after the branch above, so the game-over booster stays visible even
-            // in practice mode.
-            boosterGameOver.gameObject.SetActive(true);
+            boosterGameOver.gameObject.SetActive(!GetPracticeSessionValue());
 
             scoreDisplayed.text = "" + score;
             // The booster score shown is twice the normal score, for example 7 becomes 14.
@@ -2879,7 +2877,9 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
     public void onSkippableVideoClosed()
     {
 
-        if (getCoinsScreen.activeSelf || freeCoinScreen.activeSelf)
+        // Only a skipped video pays here: a finished one was paid by onSkippableVideoFinished,
+        // which hid pleaseWait.
+        if (pleaseWait.activeSelf && (getCoinsScreen.activeSelf || freeCoinScreen.activeSelf))
 
         {
             WebViewInterface._Instance.Watched_Ad_For_Coins(AdWatchedCallback, true);

@@ -89,12 +89,14 @@ namespace Tests
 			Assert.Equal("200", Game.totalCoinsText.text);
 		}
 
-		// J13: with the coin screen or the free-coins screen open a finished rewarded video adds the reward once;
-		// the flying text shows for 1.5 s.
+		// J13: with the coin screen or the free-coins screen open a finished rewarded or skippable video adds the
+		// reward once; the flying text shows for 1.5 s.
 		[Theory]
-		[InlineData("GetCoinsButtonClicked")]
-		[InlineData("FreeCoinsButtonPressed")]
-		public void RewardedVideoOnCoinScreensAddsRewardOnceAndShowsFlyingText(string openScreen)
+		[InlineData("GetCoinsButtonClicked", Appodeal.REWARDED_VIDEO)]
+		[InlineData("FreeCoinsButtonPressed", Appodeal.REWARDED_VIDEO)]
+		[InlineData("GetCoinsButtonClicked", Appodeal.SKIPPABLE_VIDEO)]
+		[InlineData("FreeCoinsButtonPressed", Appodeal.SKIPPABLE_VIDEO)]
+		public void FinishedVideoOnCoinScreensAddsRewardOnceAndShowsFlyingText(string openScreen, int ad)
 		{
 			using var g = new GameSession();
 			g.PlayAsReturningPlayer();
@@ -103,7 +105,7 @@ namespace Tests
 			Assert.Empty(Ads.Shown);
 			Assert.False(Game.pleaseWait.activeSelf);
 
-			Ads.Loaded.Add(Appodeal.REWARDED_VIDEO);
+			Ads.Loaded.Add(ad);
 			Host.Click("Canvas", "ShowAdFreeCoins");
 			Assert.True(Game.pleaseWait.activeSelf);
 			for (int i = 0; i < 20 && !Game.watchAndEarnCopyText.activeSelf; i++) Host.Frame();
@@ -114,7 +116,7 @@ namespace Tests
 			Assert.False(Game.watchAndEarnCopyText.activeSelf || Game.pleaseWait.activeSelf);
 			Assert.Equal(225, g.Player.Coins);
 			Assert.Equal("225", Game.totalCoinsText.text);
-			Assert.Contains("REWARDED_VIDEO VIDEO_FINISHED", g.Player.AdEvents);
+			Assert.Contains(ad == Appodeal.REWARDED_VIDEO ? "REWARDED_VIDEO VIDEO_FINISHED" : "SKIPPABLE_VIDEO SHOWN", g.Player.AdEvents);
 		}
 
 		// J13: every ad callback reports its type and interaction to the server.
