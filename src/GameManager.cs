@@ -615,6 +615,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
             bgInterstitial.sprite = sprite;
             pleaseWaitScreen.SetActive(false);
         }
+        www.Dispose();
     }
 
     IEnumerator LoadImageInApp()
@@ -629,6 +630,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
             bgInApp.sprite = sprite;
             pleaseWaitScreen.SetActive(false);
         }
+        www.Dispose();
     }
 
 
