@@ -104,6 +104,11 @@ public class FaceBookInitializer : MonoBehaviour
     }
     void APIcallback(IGraphResult pResult)
     {
+        if (pResult.Error != null)
+        {
+            _SplashScreenScript.FbLoginRetry();
+            return;
+        }
         string L_uName = string.Empty;
         string L_uFBId = string.Empty;
         string L_uEmail = string.Empty;

@@ -13,8 +13,8 @@ public class OneSignalInitializer : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        OneSignal.StartInit(OneSignalAppID).HandleNotificationOpened(HandleNotificationOpened);
-        OneSignal.StartInit("YOUR_ONESIGNAL_APP_ID", "YOUR_GCM_SENDER_ID")
+        OneSignal.StartInit(OneSignalAppID, GCMNumber)
+                  .HandleNotificationOpened(HandleNotificationOpened)
                   .HandleNotificationReceived(HandleNotificationReceived)
                   .EndInit();
     }

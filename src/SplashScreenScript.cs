@@ -302,11 +302,13 @@ public class SplashScreenScript : MonoBehaviour {
 	IEnumerator TextAnimator(string text )
 	{
 		int count = 0;
+		// For an empty text the loops never run, so the next button is enabled here.
+		if(text.Length == 0)
+			nextSlideButton.interactable = true;
 
 		if(slide1Text.gameObject.activeSelf)
 		{
 			slide1Text.text = string.Empty;
-			// For an empty text the loop never runs, so the next button stays disabled.
 			while(count < text.Length)
 			{
 				yield return new WaitForSeconds(0.025f);
@@ -556,7 +558,7 @@ public class SplashScreenScript : MonoBehaviour {
 
     /// <summary>
     /// On failure the login button is re-enabled; status 402 means a rooted device and shows the
-    /// blocking popup.
+    /// blocking popup, any other status the login retry popup.
     /// </summary>
     void SubscriptionResponse()
     {
@@ -569,6 +571,8 @@ public class SplashScreenScript : MonoBehaviour {
 			_LoginButton.interactable = true;
 			if (_WVinterfaceInstance._SubscripyionStatus == 402) {
 				RootedResponse ();
+			} else {
+				FbLoginRetry ();
 			}
         }
     }

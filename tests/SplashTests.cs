@@ -105,6 +105,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FailedProfileRequestEndsInLoginRetry()
+		{
+			using var g = new GameSession();
+			SignInFirstTimer(g);
+			FacebookAccount.User = null;
+			GameSession.Click("Canvas", "FbLogin");
+			Assert.StartsWith("FACEBOOK LOGIN | Error in Login", PopUp);
+			Assert.True(Splash.fbButton.interactable);
+			Assert.Single(g.Server.Requests, "POST /v1/login");
+		}
+
+		[Fact]
 		public void RootedDeviceIsRefusedWithServerMessage()
 		{
 			const string su = "/su/bin/su";

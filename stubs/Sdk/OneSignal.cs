@@ -1,6 +1,7 @@
-// Plain stand-in of the OneSignal push SDK: StartInit hands out one builder whose handlers stay in
-// force; the host delivers a push as received or opened (Standin.Push), and the calls the game makes
-// (subscription, tags, hashed e-mail, ids) are recorded there.
+// Plain stand-in of the OneSignal push SDK: each StartInit hands out a new builder, and EndInit puts
+// its handlers in force, where they stay; the host delivers a push as received or opened
+// (Standin.Push), and the calls the game makes (subscription, tags, hashed e-mail, ids) are
+// recorded there.
 using System.Collections.Generic;
 using Standin;
 
@@ -39,12 +40,12 @@ public class OneSignal
 		internal NotificationOpened opened;
 		public UnityBuilder HandleNotificationReceived(NotificationReceived handler) { received = handler; return this; }
 		public UnityBuilder HandleNotificationOpened(NotificationOpened handler) { opened = handler; return this; }
-		public void EndInit() { }
+		public void EndInit() { builder = this; }
 	}
 
 	internal static UnityBuilder builder;
 
-	public static UnityBuilder StartInit(string appID, string googleProjectNumber = null) { return builder ?? (builder = new UnityBuilder()); }
+	public static UnityBuilder StartInit(string appID, string googleProjectNumber = null) { return new UnityBuilder(); }
 	public static void IdsAvailable(IdsAvailableCallback inIdsAvailableDelegate) { Host.NextFrame(() => inIdsAvailableDelegate(Push.UserId, Push.PushToken)); }
 	public static void SetSubscription(bool enable) { Push.Subscribed = enable; }
 	public static void SendTag(string tagName, string tagValue) { Push.Tags[tagName] = tagValue; }
