@@ -8,13 +8,13 @@ using static Tests.GameSession;
 
 namespace Tests
 {
-	/// <summary>J12-J18: coin shop, purchases, ads, daily bonus, spin, deals, disable ads, web views.</summary>
+	/// <summary>Coin shop, purchases, ads, daily bonus, spin, deals, disable ads, web views.</summary>
 	public class CoinsTests
 	{
 		static GameServer.Player Me(GameSession g) { return g.Player; }
 		static void Frames(int n) { for (int i = 0; i < n; i++) Host.Frame(); }
 
-		// J12: the shop shows the server's products, its pages swap, and a paid purchase is credited and handled once.
+		// The shop shows the server's products, its pages swap, and a paid purchase is credited and handled once.
 		[Fact]
 		public void ShopShowsProductsAndPaidPurchaseIsCreditedOnce()
 		{
@@ -56,7 +56,7 @@ namespace Tests
 			Assert.Empty(GameSession.Exceptions());
 		}
 
-		// J12: the store answers unpaid: nothing reaches the server, no coins change; the insufficient pop-up leads to the shop.
+		// The store answers unpaid: nothing reaches the server, no coins change; the insufficient pop-up leads to the shop.
 		[Fact]
 		public void UnpaidPurchaseChangesNoCoins()
 		{
@@ -74,7 +74,7 @@ namespace Tests
 			Assert.DoesNotContain(Host.Log, l => l.message == "set to false transaction value");
 		}
 
-		// J12: a paid purchase whose data carries a token the server does not know adds no coins.
+		// A paid purchase whose data carries a token the server does not know adds no coins.
 		[Fact]
 		public void PurchaseWithoutThePlayersTokenIsRefused()
 		{
@@ -89,7 +89,7 @@ namespace Tests
 			Assert.Equal("200", Game.totalCoinsText.text);
 		}
 
-		// J13: with the coin screen or the free-coins screen open a finished rewarded or skippable video adds the
+		// With the coin screen or the free-coins screen open a finished rewarded or skippable video adds the
 		// reward once; the flying text shows for 1.5 s.
 		[Theory]
 		[InlineData("GetCoinsButtonClicked", Appodeal.REWARDED_VIDEO)]
@@ -119,7 +119,7 @@ namespace Tests
 			Assert.Contains(ad == Appodeal.REWARDED_VIDEO ? "REWARDED_VIDEO VIDEO_FINISHED" : "SKIPPABLE_VIDEO SHOWN", g.Player.AdEvents);
 		}
 
-		// J13: every ad callback reports its type and interaction to the server.
+		// Every ad callback reports its type and interaction to the server.
 		[Fact]
 		public void AdEventsReachServerWithTypeAndInteraction()
 		{
@@ -133,7 +133,7 @@ namespace Tests
 				"SKIPPABLE_VIDEO SHOWN", "SKIPPABLE_VIDEO FAILED_TO_LOAD", "REWARDED_VIDEO FAILED_TO_LOAD" }, g.Player.AdEvents.Distinct());
 		}
 
-		// J13: ShowAd tries rewarded, then skippable, then interstitial; with none loaded it shows nothing.
+		// ShowAd tries rewarded, then skippable, then interstitial; with none loaded it shows nothing.
 		[Fact]
 		public void ShowAdOrderRewardedSkippableInterstitial()
 		{
@@ -152,7 +152,7 @@ namespace Tests
 			Assert.False(Game.pleaseWait.activeSelf);
 		}
 
-		// J13: the watch-and-earn button is enabled only while some ad is loaded.
+		// The watch-and-earn button is enabled only while some ad is loaded.
 		[Fact]
 		public void WatchButtonEnabledOnlyWhileSomeAdIsLoaded()
 		{
@@ -169,7 +169,7 @@ namespace Tests
 			Assert.Equal(new[] { false, true, false, true, false, true }, states);
 		}
 
-		// J14: Claim sends the current day, the server credits it, the tick and value show, the panel closes after 1.5 s.
+		// Claim sends the current day, the server credits it, the tick and value show, the panel closes after 1.5 s.
 		[Fact]
 		public void ClaimCreditsCurrentDayThenNextDay()
 		{
@@ -197,7 +197,7 @@ namespace Tests
 			Assert.True(game.dailyBonusImage2Tick.gameObject.activeSelf);
 		}
 
-		// J14: the panel drawn again from the same login marks day 1 again; claiming it twice adds nothing.
+		// The panel drawn again from the same login marks day 1 again; claiming it twice adds nothing.
 		[Fact]
 		public void SecondClaimOfTheSameDayAddsNothing()
 		{
@@ -211,7 +211,7 @@ namespace Tests
 			Assert.Equal(210, g.Player.Coins);
 		}
 
-		// J15: enough coins: the spend is deducted and the wheel opens; too few: the insufficient pop-up.
+		// Enough coins: the spend is deducted and the wheel opens; too few: the insufficient pop-up.
 		[Fact]
 		public void SpinCoinsDeductsAndOpensWheelElseInsufficient()
 		{
@@ -229,7 +229,7 @@ namespace Tests
 			Assert.True(Game.insufficientPopup.activeSelf && !Game.spinWheelPanel.activeSelf);
 		}
 
-		// J16: a known deal opens its banner; the please-wait screen hides when the image arrives; Buy asks for the deal's product.
+		// A known deal opens its banner; the please-wait screen hides when the image arrives; Buy asks for the deal's product.
 		[Fact]
 		public void KnownDealOpensBannerAndBuyAsksForItsProduct()
 		{
@@ -255,7 +255,7 @@ namespace Tests
 			Assert.True(game.dealsButton.interactable && game.dealsButtonGameOver.interactable);
 		}
 
-		// J16: an unknown deal id disables both deals buttons and deletes the stored push keys.
+		// An unknown deal id disables both deals buttons and deletes the stored push keys.
 		[Fact]
 		public void UnknownDealDisablesDealsButtonsAndDropsPushKeys()
 		{
@@ -268,7 +268,7 @@ namespace Tests
 			Assert.DoesNotContain(new[] { "PushKey", "extra_text", "id" }, PlayerPrefs.HasKey);
 		}
 
-		// J17: more coins than the cost: the server deducts them and disables ads, the banner hides, the server's text shows.
+		// More coins than the cost: the server deducts them and disables ads, the banner hides, the server's text shows.
 		[Fact]
 		public void DisableAdsForCoinsHidesBannerAndShowsServerText()
 		{
@@ -297,7 +297,7 @@ namespace Tests
 			Assert.Equal("ADS DISABLED", game.thankYouText.text);
 		}
 
-		// J17: exactly the cost is not enough: the insufficient pop-up opens and nothing is sent.
+		// Exactly the cost is not enough: the insufficient pop-up opens and nothing is sent.
 		[Fact]
 		public void DisableAdsWithExactlyTheCostOpensInsufficient()
 		{
@@ -312,7 +312,7 @@ namespace Tests
 			Assert.False(g.Player.AdsDisabled);
 		}
 
-		// J18: each web view opens on its URL with its margins, visible; the close buttons destroy it.
+		// Each web view opens on its URL with its margins, visible; the close buttons destroy it.
 		[Fact]
 		public void WebViewsOpenOnTheirUrlsAndCloseButtonsDestroyThem()
 		{

@@ -6,12 +6,12 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>J30-J38: the small component scripts, from the game scene or from the object a scene would give them.</summary>
+	/// <summary>The small component scripts, from the game scene or from the object a scene would give them.</summary>
 	public class ComponentTests
 	{
 		static T Add<T>(string name) where T : Component, new() { return new GameObject(name).AddComponent<T>(); }
 
-		// J30: menu toggles; the kept menuDisableScript hides the reloaded Menu; startGame and OnDisable.
+		// Menu toggles; the kept menuDisableScript hides the reloaded Menu; startGame and OnDisable.
 		[Fact]
 		public void MenuTogglesAndStartGameAnimators()
 		{
@@ -47,7 +47,7 @@ namespace Tests
 			Assert.False(Host.SceneObjects().Single(o => o.name == "Menu").activeSelf);
 		}
 
-		// J32: substring search, case-sensitive, no duplicates on a repeated search; an edit clears the matches.
+		// Substring search, case-sensitive, no duplicates on a repeated search; an edit clears the matches.
 		[Fact]
 		public void DropdownSearch()
 		{
@@ -74,7 +74,7 @@ namespace Tests
 			Assert.Empty(Options());
 		}
 
-		// J33: title, unescaped description (null keeps the old one), image from a URL cut at 400 x 400, URL opened unescaped.
+		// Title, unescaped description (null keeps the old one), image from a URL cut at 400 x 400, URL opened unescaped.
 		[Fact]
 		public void AppListItem()
 		{
@@ -103,7 +103,7 @@ namespace Tests
 			Assert.Equal("https://play.example.com/apps?id=com.wheel", Host.OpenedUrls.Single());
 		}
 
-		// J34: the clock turns speed degrees per second of game time around Z.
+		// The clock turns speed degrees per second of game time around Z.
 		[Fact]
 		public void ClockTurns()
 		{
@@ -115,7 +115,7 @@ namespace Tests
 			Assert.Equal(180f, (clock.localEulerAngles.z - z + 360f) % 360f, 2);
 		}
 
-		// J35: one snapshot of the host's gyroscope, vectors in order, logged.
+		// One snapshot of the host's gyroscope, vectors in order, logged.
 		[Fact]
 		public void GyroSnapshot()
 		{
@@ -134,7 +134,7 @@ namespace Tests
 			Assert.Equal("(0.1, 0.2, 0.3, 0.9) : True : (0.0, -9.8, 0.0), (1.0, 2.0, 3.0), (4.0, 5.0, 6.0), (7.0, 8.0, 9.0) : 0.05", Host.Log.Single().message);
 		}
 
-		// J36: keys logged depth first, nested before their parent; the embedded object's field read back.
+		// Keys logged depth first, nested before their parent; the embedded object's field read back.
 		[Fact]
 		public void JsonParsingSample()
 		{
@@ -149,7 +149,7 @@ namespace Tests
 			Assert.Contains("field is: Value with \"escaped quotes\"", log);
 		}
 
-		// J37: round trip, and the server's login token decrypts to ms, player token, random, placement.
+		// Round trip, and the server's login token decrypts to ms, player token, random, placement.
 		[Fact]
 		public void EncryptDecrypt()
 		{
@@ -167,7 +167,7 @@ namespace Tests
 			Assert.Equal("1", f[3]);
 		}
 
-		// J38: printer logs, a left click on the game camera changes nothing, IsAppInstalled asks the device.
+		// Printer logs, a left click on the game camera changes nothing, IsAppInstalled asks the device.
 		[Fact]
 		public void PrintHitAndAppCheck()
 		{

@@ -9,7 +9,7 @@ using static Tests.GameSession;
 
 namespace Tests
 {
-	// J6-J11: the game scene's start, paid and practice rounds, levels, game over and revival.
+	// The game scene's start, paid and practice rounds, levels, game over and revival.
 	public class GameRoundTests
 	{
 		const string Init = "GET /v1/method17", End = "POST /v1/method18", Score = "POST /v1/method4";
@@ -36,7 +36,6 @@ namespace Tests
 			for (int i = 0; i < count; i++) Click("Canvas", "MoveDone");
 		}
 
-		// J6
 		[Fact]
 		public void SceneStartFillsScoresShopAndDailyBonusFromServer()
 		{
@@ -93,7 +92,6 @@ namespace Tests
 			Assert.Equal(12, PlayerPrefs.GetInt("FirstTimerFB1"));
 		}
 
-		// J7
 		[Fact]
 		public void PaidRoundStartsServerGameShowsCostPopUpAndCountsDownToTheLevel()
 		{
@@ -179,7 +177,6 @@ namespace Tests
 			Assert.Equal(1, Count(g, Init));
 		}
 
-		// J8
 		[Fact]
 		public void MovesClearTheLevelStoreTheNextAndReload()
 		{
@@ -242,7 +239,6 @@ namespace Tests
 			Assert.Equal(576f, Game.wheelParent.anchoredPosition.x);
 		}
 
-		// J9
 		[Fact]
 		public void FailingOnLevelTwoEndsTheGameAndShowsTheScore()
 		{
@@ -303,7 +299,6 @@ namespace Tests
 			Assert.False(RateShown(19));
 		}
 
-		// J10
 		[Fact]
 		public void RevivalDeductsTheCostAndReloadsTheLevelLaterEndsTheGame()
 		{
@@ -374,7 +369,6 @@ namespace Tests
 			Assert.True(Game.revival3PopupContinue.interactable);
 		}
 
-		// J11
 		[Fact]
 		public void PracticeRoundCountsDownFailsToPopUpAndFinishesWithoutScore()
 		{

@@ -21,7 +21,7 @@ namespace Tests
 		static string Header() { return GameSession.Get<Leaderboard>("LeaderBoard")._HeaderMessage.text; }
 		static bool Usable(string button) { return GameSession.Get<Button>(button).interactable; }
 
-		// J25: today's rows in rank order (the current user's own record not added), Yesterday, Today, redraws, Back.
+		// Today's rows in rank order (the current user's own record not added), Yesterday, Today, redraws, Back.
 		[Fact]
 		public void LeaderboardShowsTodayAndYesterdayAndCloses()
 		{
@@ -72,7 +72,7 @@ namespace Tests
 			Assert.True(Usable("Yesterday"));
 		}
 
-		// J26: not installed: the download pop-up, Store opens the store page, Close closes; installed: nothing opens.
+		// Not installed: the download pop-up, Store opens the store page, Close closes; installed: nothing opens.
 		[Fact]
 		public void WalletPopUpOffersTheStoreUnlessTheWalletIsInstalled()
 		{
@@ -105,7 +105,7 @@ namespace Tests
 			return popUp;
 		}
 
-		// J27: Ok closes the pop-up; Share hands the device a "Share Via" chooser and closes it.
+		// Ok closes the pop-up; Share hands the device a "Share Via" chooser and closes it.
 		[Fact]
 		public void ShareHandsTheDeviceAChooserAndOkCloses()
 		{
@@ -129,7 +129,7 @@ namespace Tests
 			Assert.True(popUp == null);
 		}
 
-		// J28: each key of the API panel reaches its endpoint and answers the callback stored before; an unknown key is only logged.
+		// Each key of the API panel reaches its endpoint and answers the callback stored before; an unknown key is only logged.
 		[Fact]
 		public void ApiPanelKeysReachTheirEndpointsAndAnswerTheStoredCallback()
 		{

@@ -46,7 +46,7 @@ namespace Tests
 			Host.Touch(new Vector2(540 + dx, 960), TouchPhase.Ended); Host.Frame();
 		}
 
-		// J19: an opened push of each kind shows its pop-up at the next launch; each button does its part and clears the keys.
+		// An opened push of each kind shows its pop-up at the next launch; each button does its part and clears the keys.
 		[Fact]
 		public void OpenedPushesShowTheirPopUpAtTheNextLaunch()
 		{
@@ -92,7 +92,7 @@ namespace Tests
 			Assert.Equal(new[] { "Rs.30", "3000", "2000", "05:59:59" }, new[] { Game.inAppAmountText.text, Game.inAppOfferCoinsText.text, Game.inAppOriginalCoinsText.text, Game.inAppTimeLeft.text });
 		}
 
-		// J19: a push link reply with more keys than the link opens the link once, after it is read.
+		// A push link reply with more keys than the link opens the link once, after it is read.
 		[Fact]
 		public void PushLinkReplyWithSeveralKeysOpensTheLinkOnce()
 		{
@@ -116,7 +116,7 @@ namespace Tests
 			Assert.Equal(new[] { "https://store.example/apps/partner-game" }, Host.OpenedUrls);
 		}
 
-		// J19: a push carrying several kinds is stored as the first kind of the handler's order, and only that pop-up shows.
+		// A push carrying several kinds is stored as the first kind of the handler's order, and only that pop-up shows.
 		[Fact]
 		public void OpenedPushWithSeveralKindsKeepsTheFirstInOrder()
 		{
@@ -135,7 +135,7 @@ namespace Tests
 			Assert.Equal(new[] { true, false, false }, new[] { Game.displayNotification, Game.walletNotificationPopUp, Game.freeCoinsNotificationPopUp }.Select(p => p.activeSelf));
 		}
 
-		// J19: a push received out of focus stores nothing; in focus it stores the interstitial or in-app keys (other kinds nothing).
+		// A push received out of focus stores nothing; in focus it stores the interstitial or in-app keys (other kinds nothing).
 		[Fact]
 		public void ReceivedPushIsStoredOnlyInFocus()
 		{
@@ -159,7 +159,7 @@ namespace Tests
 			Assert.Equal("https://store.example/q", Game.interstitialDownloadURL);
 		}
 
-		// J20: settings open and close with the stored flag; the notification toggle flips the pref, both sprites and the subscription.
+		// Settings open and close with the stored flag; the notification toggle flips the pref, both sprites and the subscription.
 		[Fact]
 		public void SettingsAndNotificationToggle()
 		{
@@ -190,7 +190,7 @@ namespace Tests
 			Assert.All(gm.settingsButtonGameOver, b => Assert.False(b.activeSelf));
 		}
 
-		// J21: mute flips and saves, the icon follows, the kept music stops and plays again across a scene load, effects only unmuted.
+		// Mute flips and saves, the icon follows, the kept music stops and plays again across a scene load, effects only unmuted.
 		[Fact]
 		public void MuteStopsMusicAndEffectsAcrossSceneLoads()
 		{
@@ -222,7 +222,7 @@ namespace Tests
 			Assert.True(Game.soundManager.touchSound.isPlaying);
 		}
 
-		// J22: stars, rating to mail or store (the pop-up then stays away), later, mail, more games and the wallet link.
+		// Stars, rating to mail or store (the pop-up then stays away), later, mail, more games and the wallet link.
 		[Fact]
 		public void RateMailMoreGamesAndWalletLinks()
 		{
@@ -261,7 +261,7 @@ namespace Tests
 			Assert.Equal("wallet://transfer_coins", Last());
 		}
 
-		// J23: the free coins screen shows the invite code and the server's texts; the question pop-up opens and closes.
+		// The free coins screen shows the invite code and the server's texts; the question pop-up opens and closes.
 		[Fact]
 		public void FreeCoinsScreenAndQuestionPopUp()
 		{
@@ -282,7 +282,7 @@ namespace Tests
 			Assert.False(gm.questionMarkPopup.activeSelf);
 		}
 
-		// J23: help pages turn by button and by a swipe of more than 100 pixels either way, not by a shorter one.
+		// Help pages turn by button and by a swipe of more than 100 pixels either way, not by a shorter one.
 		[Fact]
 		public void HelpPagesTurnByButtonAndLongSwipe()
 		{
@@ -305,7 +305,7 @@ namespace Tests
 			Assert.Equal(new[] { true, false }, Pages());
 		}
 
-		// J24: Back closes an open pop-up and web view first, then steps out of each screen, or asks to quit; Yes quits, No closes.
+		// Back closes an open pop-up and web view first, then steps out of each screen, or asks to quit; Yes quits, No closes.
 		[Fact]
 		public void BackKeyStepsOutOfScreensAndAsksToQuit()
 		{

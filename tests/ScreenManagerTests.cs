@@ -7,7 +7,7 @@ namespace Tests
 {
 	public class ScreenManagerTests
 	{
-		// J31: a scene of three screens, three pop-ups and three buttons, loaded as Unity loads one.
+		// A scene of three screens, three pop-ups and three buttons, loaded as Unity loads one.
 		[Fact]
 		public void ScreensAreExclusivePopUpsIndependentButtonsExclusive()
 		{

@@ -15,7 +15,7 @@ namespace Tests
 			Assert.Equal(1, heard);
 		}
 
-		// J29: the calls that no screen reaches answer their callbacks with the fields their parsers fill.
+		// The calls that no screen reaches answer their callbacks with the fields their parsers fill.
 		[Fact]
 		public void UnreachedCallsAnswerTheirCallbacksWithTheParsedFields()
 		{

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The splash scene: start-up check, sign-in and login, country and invite code, slides (J1-J5).</summary>
+	/// <summary>The splash scene: start-up check, sign-in and login, country and invite code, slides.</summary>
 	public class SplashTests
 	{
 		const string Help1 = "Level N takes N moves: make them all to clear the level.";
@@ -25,7 +25,6 @@ namespace Tests
 			return Splash;
 		}
 
-		// J1
 		[Fact]
 		public void FirstLaunchShowsLoginPageAndRecordsRegistration()
 		{
@@ -64,7 +63,6 @@ namespace Tests
 			Assert.False(Splash.loginPage.activeSelf);
 		}
 
-		// J2
 		[Fact]
 		public void LoginSendsProfileAndDeviceThenFirstTimerChoosesCountry()
 		{
@@ -160,7 +158,6 @@ namespace Tests
 			Assert.DoesNotContain("GET /v1/country_list", g.Server.Requests);
 		}
 
-		// J3
 		[Fact]
 		public void CountryWithoutCodeIsSavedAndOkStartsSlides()
 		{
@@ -202,7 +199,6 @@ namespace Tests
 			Assert.Equal(1, g.Player.CountryId);
 		}
 
-		// J4
 		static SplashScreenScript ToSlides(GameSession g)
 		{
 			var s = SignInFirstTimer(g);
@@ -252,7 +248,6 @@ namespace Tests
 			Assert.Equal(WebViewInterface._Instance.invite_text, s.slide2Text.text);
 		}
 
-		// J5
 		[Fact]
 		public void LoginImagesReferralHelpAndQuitPopUp()
 		{
