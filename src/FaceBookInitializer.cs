@@ -70,7 +70,6 @@ public class FaceBookInitializer : MonoBehaviour
         }
         else
         {
-            var aToken = AccessToken.CurrentAccessToken;
             // The fields requested here must match the keys handled in APIcallback.
             FB.API("/me?fields=id,name,email,birthday,gender", HttpMethod.GET, APIcallback);
         }

@@ -307,8 +307,6 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
         PlayerPrefs.Save();
 
         // Ratings of 1 or 2 stars open a feedback e-mail. Anything higher opens the store page.
-        // The second condition only matters when the first is false, so it reduces to RatedStar >
-        // 2.
         if (RatedStar <= 2)
         {
             string email = "support@mivivel.com";
@@ -317,7 +315,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
             Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
             ratePopUp.SetActive(false);
         }
-        else if (RatedStar > 2 || RatedStar == 4)
+        else if (RatedStar > 2)
         {
             Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.colormatch");
             ratePopUp.SetActive(false);
@@ -603,15 +601,13 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
 
     IEnumerator LoadImage()
     {
-        var tex = new Texture2D(Screen.width, Screen.height, TextureFormat.ARGB32, false);
         // The image URL comes from the stored push data. The loading screen is hidden only when a
         // texture arrives.
         var www = new WWW(PlayerPrefs.GetString("image_url"));
         yield return www;
         if (www.texture != null)
         {
-            Sprite sprite = new Sprite();
-            sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), Vector2.zero);
+            Sprite sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), Vector2.zero);
             bgInterstitial.sprite = sprite;
             pleaseWaitScreen.SetActive(false);
         }
@@ -620,13 +616,11 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
 
     IEnumerator LoadImageInApp()
     {
-        var tex = new Texture2D(1016, 1298, TextureFormat.ARGB32, false);
         var www = new WWW(inAppImageURL);
         yield return www;
         if (www.texture != null)
         {
-            Sprite sprite = new Sprite();
-            sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), Vector2.zero);
+            Sprite sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), Vector2.zero);
             bgInApp.sprite = sprite;
             pleaseWaitScreen.SetActive(false);
         }
@@ -911,9 +905,8 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
         // Each type code fills one section of the coin shop: 7 the four in-app products, 1 install
         // offers, 6 watch offers. Other codes are ignored. Quotes are removed because the server
         // values arrive with JSON quotes kept.
-        foreach (var item in WebViewInterface._Instance.BuyCoinsType)
+        foreach (var inDataCoins in WebViewInterface._Instance.BuyCoinsType)
         {
-            var inDataCoins = item;
             if (inDataCoins == 7)
             {
                 buyProduct1Coins.text = "" + WebViewInterface._Instance.inAppDic1["coins"];
@@ -1496,8 +1489,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
 
         // A level starts with as many moves as its number (see SetNewGame), so level N is cleared
         // after N successful moves. The <= guards against the count going below zero.
-        bool iscleared = numTotalOfMove <= 0;
-        if (iscleared)
+        if (numTotalOfMove <= 0)
         {
             LevelCleared();
         }
@@ -2575,7 +2567,6 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
                 slashNormalScore.SetActive(true);
                 boosterGameOver.gameObject.SetActive(true);
             }
-            boosterGameOver.gameObject.SetActive(!GetPracticeSessionValue());
 
             scoreDisplayed.text = "" + score;
             // The booster score shown is twice the normal score, for example 7 becomes 14.

@@ -96,8 +96,8 @@ public class JSONParsing : MonoBehaviour {
 		switch(obj.type){
 		case JSONObject.Type.OBJECT:
 			for(int i = 0; i < obj.list.Count; i++){
-				string key = (string)obj.keys[i];
-				JSONObject j = (JSONObject)obj.list[i];
+				string key = obj.keys[i];
+				JSONObject j = obj.list[i];
 				accessData(j);
 				ProcessData(key,j);
 			}

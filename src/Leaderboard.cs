@@ -129,7 +129,7 @@ public class Leaderboard : MonoBehaviour
 
         for (int i = 0; i < WebCall.Instance._WVinterfaceInstance.Money.Count; i++)
         {
-            GameObject dillIns = (GameObject)Instantiate(_PlayerDetail);
+            GameObject dillIns = Instantiate(_PlayerDetail);
             dillIns.SetActive(true);
             dillIns.transform.SetParent(_PlayerDetail.transform.parent);
             dillIns.transform.localScale = Vector3.one;
@@ -161,7 +161,7 @@ public class Leaderboard : MonoBehaviour
 
         for (int i = 0; i < WebCall.Instance._WVinterfaceInstance.PrevMoney.Count; i++)
         {
-            GameObject dillIns = (GameObject)Instantiate(_PlayerDetail);
+            GameObject dillIns = Instantiate(_PlayerDetail);
             dillIns.SetActive(true);
             dillIns.transform.SetParent(_PlayerDetail.transform.parent);
             dillIns.transform.localScale = Vector3.one;
@@ -262,7 +262,7 @@ public class Leaderboard : MonoBehaviour
 
         for (int i = 0; i < WebCall.Instance._WVinterfaceInstance.Money.Count; i++)
         {
-            GameObject dillIns = (GameObject)Instantiate(_PlayerDetail);
+            GameObject dillIns = Instantiate(_PlayerDetail);
             dillIns.SetActive(true);
             dillIns.transform.SetParent(_PlayerDetail.transform.parent);
             dillIns.transform.localScale = Vector3.one;
@@ -285,7 +285,7 @@ public class Leaderboard : MonoBehaviour
 
         for (int i = 0; i < WebCall.Instance._WVinterfaceInstance.PrevMoney.Count; i++)
         {
-            GameObject dillIns = (GameObject)Instantiate(_PlayerDetail);
+            GameObject dillIns = Instantiate(_PlayerDetail);
             dillIns.SetActive(true);
             dillIns.transform.SetParent(_PlayerDetail.transform.parent);
             dillIns.transform.localScale = Vector3.one;

@@ -23,7 +23,6 @@ public class OneSignalInitializer : MonoBehaviour
     {
         OSNotificationPayload payload = notification.payload;
         Dictionary<string, object> additionalData = payload.additionalData;
-        string message = payload.body;
 
         if (notification.isAppInFocus)
         {
@@ -67,7 +66,6 @@ public class OneSignalInitializer : MonoBehaviour
         OSNotificationPayload payload = result.notification.payload;
         Dictionary<string, object> additionalData = payload.additionalData;
         string message = payload.body;
-        string actionID = result.action.actionID;
         string headings = payload.title;
 
         if (additionalData != null)

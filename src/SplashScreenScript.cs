@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Security.Cryptography;
-using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine.Purchasing;
 /// <summary>
@@ -394,7 +392,7 @@ public class SplashScreenScript : MonoBehaviour {
 			return;
 		}
 		string _countryName = dropDown.captionText.text;
-		_WVinterfaceInstance._usedReferalCode = inviteCodeInputfield.text.ToString();
+		_WVinterfaceInstance._usedReferalCode = inviteCodeInputfield.text;
 		// The caption must be a key in CountryDic; a name missing there throws on lookup.
 		_WVinterfaceInstance._country_id = (int)_WVinterfaceInstance.CountryDic[_countryName];
 
@@ -535,7 +533,7 @@ public class SplashScreenScript : MonoBehaviour {
 	public void FbLogin()
     {
 		fbButton.interactable = false;
-        GameObject initObj = Instantiate(FaceBookInitObj) as GameObject;
+        GameObject initObj = Instantiate(FaceBookInitObj);
         initObj.name = "FBinitObj";
     }
 
@@ -551,7 +549,7 @@ public class SplashScreenScript : MonoBehaviour {
 			FaceBookInitializer _FaceBookInitializer = fbObj.GetComponent<FaceBookInitializer> ();
 			_FaceBookInitializer.LogOut ();
 		} else {
-			GameObject initObj = Instantiate(FaceBookInitObj) as GameObject;
+			GameObject initObj = Instantiate(FaceBookInitObj);
 			initObj.name = "FBinitObj";
 		}
 	}

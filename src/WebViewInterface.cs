@@ -257,8 +257,7 @@ public class WebViewInterface : MonoBehaviour
 
     void checkForWalletApp()
     {
-        bool tempV = IsAppInstalled("com.mivivel.wallet");
-        if(tempV == true)
+        if(IsAppInstalled("com.mivivel.wallet"))
         {
         }
         else
@@ -285,7 +284,7 @@ public class WebViewInterface : MonoBehaviour
 
     Dictionary<string, string> getInappDic()
     {
-        Dictionary<string, string> tempDicReturn = new Dictionary<string, string>();
+        Dictionary<string, string> tempDicReturn;
         if(!(inAppDic1.ContainsKey("title")))
         {
             tempDicReturn = inAppDic1;
@@ -499,8 +498,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 tempDicDay[key] = j.Print(false);
                 accessdayBonusArray(j);
             }
@@ -584,8 +583,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < j.list.Count; i++)
             {
-                string key = (string)j.keys[i];
-                JSONObject jj = (JSONObject)j.list[i];
+                string key = j.keys[i];
+                JSONObject jj = j.list[i];
                 accessUpdateCountryData(jj, pCallback);
                 AddUpdateCountryData(key, jj, pCallback);
             }
@@ -685,8 +684,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddUpdateBonusData(key, j, pCallback);
                 accessUpdateBonusData(j, pCallback);
             }
@@ -771,8 +770,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 accessDataForCountryData(j);
             }
             break;
@@ -801,8 +800,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < j.list.Count; i++)
             {
-                string key = (string)j.keys[i];
-                JSONObject jj = (JSONObject)j.list[i];
+                string key = j.keys[i];
+                JSONObject jj = j.list[i];
                 accessCountryData(jj, pCallback);
                 AddCountryData(key, jj, pCallback);
             }
@@ -893,8 +892,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddAdsShownData(key, j, pCallback);
                 accessAdsShown(j, pCallback);
             }
@@ -970,8 +969,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddGetPushLinkData(key, j, pCallback);
                 accessGetPushLink(j, pCallback);
             }
@@ -1044,8 +1043,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddDisableAdsByCoinsData(key, j, pCallback);
                 accessDisableAdsByCoins(j, pCallback);
             }
@@ -1074,8 +1073,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        AddPointsData(key, j, pCallback);
 		        accessPoints(j, pCallback);
 		    }
@@ -1103,8 +1102,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        AddPurchaseCoinsData(key, j, pCallback);
 		        accessPurchaseCoinsData(j, pCallback);
 		    }
@@ -1197,8 +1196,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddReviveGameData(key, j, pCallback);
                 accessReviveGame(j, pCallback);
             }
@@ -1226,11 +1225,9 @@ public class WebViewInterface : MonoBehaviour
         double milliSeconds = ts.TotalMilliseconds * 1000;
         
         int rand = SecureRandomRange(100000, 999999);
-        int _placement = Placement;
-        string gameTempString = milliSeconds + "," + pToken + "," + rand + "," + GameID + "," + revCount + "," + replayCoins + "," + _placement;
+        string gameTempString = milliSeconds + "," + pToken + "," + rand + "," + GameID + "," + revCount + "," + replayCoins + "," + Placement;
 
-        string encryptedPoints = EncryptData(gameTempString);
-        return encryptedPoints; 
+        return EncryptData(gameTempString); 
     }
 
     private void AddPurchaseCoinsData(string pKey, JSONObject jObj, Callback pCallback)
@@ -1256,8 +1253,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddUpdatePointsData(key, j, pCallback);
                 accessUpdatePoints(j, pCallback);
             }
@@ -1286,8 +1283,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddGameInitializedData(key, j, pCallback);
                 accessGameInitialized(j, pCallback);
             }
@@ -1316,8 +1313,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddGameTerminatedData(key, j, pCallback);
                 accessGameTerminated(j, pCallback);
             }
@@ -1345,8 +1342,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddNotificationData(key, j, pCallback);
                 accessNotification(j, pCallback);
             }
@@ -1375,8 +1372,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddFeedbackData(key, j, pCallback);
                 accessFeedback(j, pCallback);
             }
@@ -1405,8 +1402,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        EarnCreditsData(key, j, pCallback);
 		        accessEarnCredits(j, pCallback);
 		    }
@@ -1434,8 +1431,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        ExtraCreditsData(key, j, pCallback);
 		        accessExtraCredits(j, pCallback);
 		    }
@@ -1463,8 +1460,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        DailyPassData(key, j, pCallback);
 		        accessDailyPass(j, pCallback);
 		    }
@@ -1492,8 +1489,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        UpdateCreditsData(key, j, pCallback);
 		        accessUpdateCredits(j, pCallback);
 		    }
@@ -1522,8 +1519,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        AddBuyCoinTitle(key, j, pCallback);
 		        accessData(j, pCallback);
 		    }
@@ -1552,8 +1549,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddGetBonusAmounts(key, j, pCallback);
                 accessGetBonusAmounts(j, pCallback);
             }
@@ -1583,8 +1580,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddGetSpinCoins(key, j, pCallback);
                 accessGetSpinCoins(j, pCallback);
             }
@@ -1613,9 +1610,9 @@ public class WebViewInterface : MonoBehaviour
 		{
 		    if (obj.type == JSONObject.Type.OBJECT)
 		    {
-		        AddPlayerName((string)obj.keys[i], (JSONObject)obj.list[i], pCallback);
+		        AddPlayerName(obj.keys[i], obj.list[i], pCallback);
 		    }
-		    accessDataInToday((JSONObject)obj.list[i], pCallback);
+		    accessDataInToday(obj.list[i], pCallback);
 		}
 	}
 
@@ -1626,8 +1623,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        AddPrevPlayerName(key, j, pCallback);
 		        accessDataInPrev(j, pCallback);
 		    }
@@ -1657,8 +1654,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        payTMTransferHistoryData(key, j, pCallback);
 		        accesspayTMHistory(j, pCallback);
 		    }
@@ -1687,8 +1684,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddPayTmCallBack(key, j, pCallback);
                 accessPayTMRequest(j, pCallback);
             }
@@ -1717,8 +1714,8 @@ public class WebViewInterface : MonoBehaviour
     		    case JSONObject.Type.OBJECT:
     		    for (int i = 0; i < obj.list.Count; i++)
     		    {
-    		        string key = (string)obj.keys[i];
-    		        JSONObject j = (JSONObject)obj.list[i];
+    		        string key = obj.keys[i];
+    		        JSONObject j = obj.list[i];
     		        AddYesterdayData(key, j, pCallback);
     		        AccessmyYesterdayData(j, pCallback);
     		    }
@@ -1747,8 +1744,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        AddSubscriptionData(key, j, pCallback);
 		        AccessmySubscriptionData(j, pCallback);
 		    }
@@ -1777,8 +1774,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        AddHourlySessionData(key, j, pCallback);
 		        accessHourlySession(j, pCallback);
 		    }
@@ -1807,8 +1804,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        AddRefferralData(key, j, pCallback);
 		        accessReferral(j, pCallback);
 		    }
@@ -1837,8 +1834,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        AddTemporaryBanData(key, j, pCallback);
 		        accessTemporaryBan(j, pCallback);
 		    }
@@ -2129,8 +2126,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
 		    for (int i = 0; i < obj.list.Count; i++)
 		    {
-		        string key = (string)obj.keys[i];
-		        JSONObject j = (JSONObject)obj.list[i];
+		        string key = obj.keys[i];
+		        JSONObject j = obj.list[i];
 		        AddInAppData(key, j, pCallback);
 		        accessInAppData(j, pCallback);
 		    }
@@ -2159,8 +2156,8 @@ public class WebViewInterface : MonoBehaviour
 		    case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 tempDic[key] = j.Print(false);
                 accessDataForCoinSource(j);
             }
@@ -2312,8 +2309,7 @@ public class WebViewInterface : MonoBehaviour
             }
             break;
             case "flag":
-            float n = jObj.n;
-            _NotificationFlag = (int)n;
+            _NotificationFlag = (int)jObj.n;
             break;
             case "store_url":
             _GameURL = jObj.str;
@@ -3015,8 +3011,8 @@ public class WebViewInterface : MonoBehaviour
             case JSONObject.Type.OBJECT:
             for (int i = 0; i < obj.list.Count; i++)
             {
-                string key = (string)obj.keys[i];
-                JSONObject j = (JSONObject)obj.list[i];
+                string key = obj.keys[i];
+                JSONObject j = obj.list[i];
                 AddGetDealsData(key, j, pCallback);
                 accessGetDeals(j, pCallback);
             }
@@ -3836,11 +3832,9 @@ public class WebViewInterface : MonoBehaviour
         double milliSeconds = ts.TotalMilliseconds * 1000;
         
         int rand = SecureRandomRange(100000, 999999);
-        int _placement = Placement;
-        string gameTempString = milliSeconds + "," + pToken + "," + rand + "," + orderId + "," + itemType + "," + packageName + "," + productid +  "," + _placement;
+        string gameTempString = milliSeconds + "," + pToken + "," + rand + "," + orderId + "," + itemType + "," + packageName + "," + productid +  "," + Placement;
 
-        string encryptedPoints = EncryptData(gameTempString);
-        return encryptedPoints; 
+        return EncryptData(gameTempString); 
     }
 
     IEnumerator PurchaseCoinsRequest(WWW www, Callback pCallback)
@@ -4062,8 +4056,7 @@ public class WebViewInterface : MonoBehaviour
 		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");		
         AndroidJavaObject contentResolver = ca.Call<AndroidJavaObject>("getContentResolver"); 
 		AndroidJavaClass secureString = new AndroidJavaClass("android.provider.Settings$Secure");
-		string android_id = secureString.CallStatic<string>("getString", contentResolver, "android_id");
-		return android_id;
+		return secureString.CallStatic<string>("getString", contentResolver, "android_id");
 	}
 
     private string GetUnityUniqueNum()
@@ -4076,29 +4069,24 @@ public class WebViewInterface : MonoBehaviour
         int version = packageInfo.Get<int>("versionCode");
          DeviceData.AppBundleNum = version;
         DeviceData.AppVersion = Application.version + string.Empty;
-        string deviceId = SystemInfo.deviceUniqueIdentifier;
-        return deviceId;
+        return SystemInfo.deviceUniqueIdentifier;
     }
 
 	
 	private string GetDeviceModel()
     {
-        string deviceModel = SystemInfo.deviceModel;
-        return deviceModel;
+        return SystemInfo.deviceModel;
     }
 
     private string GetDeviceOS()
     {
-        string deveceOS = SystemInfo.operatingSystem;
-        return deveceOS;
+        return SystemInfo.operatingSystem;
     }
 	
 	private string GetIMEInum()
 	{
-		string imeiNum = string.Empty;
         AndroidJavaObject jo = new AndroidJavaObject ("android.telephony.TelephonyManager");
-        imeiNum = jo.Call<string>("getDeviceId");
-		return imeiNum;
+        return jo.Call<string>("getDeviceId");
 	}
 
 	private static string generateDeviceUniqueIdentifier(bool oldBehavior)
@@ -4231,11 +4219,9 @@ public class WebViewInterface : MonoBehaviour
 		double milliSeconds = ts.TotalMilliseconds * 1000;
 		
 		int rand = SecureRandomRange(100000, 999999);
-		int _placement = Placement;
-		string gameTempString = milliSeconds + "," + pToken + "," + rand + "," +  _placement;
+		string gameTempString = milliSeconds + "," + pToken + "," + rand + "," +  Placement;
 
-		string encryptedPoints = EncryptData(gameTempString);
-		return encryptedPoints;		
+		return EncryptData(gameTempString);		
 	}
 	private string EncryptTokeninUpdatePoints(string pToken, float GameID, int points, int Placement)
 	{
@@ -4243,11 +4229,9 @@ public class WebViewInterface : MonoBehaviour
 		double milliSeconds = ts.TotalMilliseconds * 1000;
 		
 		int rand = SecureRandomRange(100000, 999999);
-		int _placement = Placement;
-		string gameTempString = milliSeconds + "," + pToken + "," + rand + "," + GameID + "," + points + "," + _placement;
+		string gameTempString = milliSeconds + "," + pToken + "," + rand + "," + GameID + "," + points + "," + Placement;
 
-		string encryptedPoints = EncryptData(gameTempString);
-		return encryptedPoints;		
+		return EncryptData(gameTempString);		
 	}
 	
 	private string NonEncryptedToken(string pToken, int Placement)
@@ -4256,8 +4240,7 @@ public class WebViewInterface : MonoBehaviour
 		double milliSeconds = ts.TotalMilliseconds * 1000;
 		
 		int rand = SecureRandomRange(100000, 999999);
-		int _placement = Placement;
-		string gameTempString = milliSeconds + "," + pToken + "," + rand + "," +  _placement;
+		string gameTempString = milliSeconds + "," + pToken + "," + rand + "," +  Placement;
 		return gameTempString;		
 	}
     
@@ -4279,7 +4262,7 @@ public class WebViewInterface : MonoBehaviour
 	
 	public void OfferWall(string id)
 	{   
-        go11 = UnityEngine.Object.Instantiate(_SampleWebView) as GameObject;
+        go11 = UnityEngine.Object.Instantiate(_SampleWebView);
         _SampleWebViewInstance = go11.GetComponent<SampleWebView>();    
         _SampleWebViewInstance.Url = id;
     }

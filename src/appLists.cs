@@ -43,10 +43,9 @@ public IEnumerator RealLoadImage(string url)
 
 
         if (imageURLWWW.texture != null ){
-			Sprite sprite = new Sprite();
 			// Needs a texture of at least 400x400, cropped from the bottom-left corner with the
 			// pivot there.
-			sprite = Sprite.Create(imageURLWWW.texture, new Rect(0, 0, 400, 400), Vector2.zero);
+			Sprite sprite = Sprite.Create(imageURLWWW.texture, new Rect(0, 0, 400, 400), Vector2.zero);
 			appImg.sprite = sprite;
 		}
         imageURLWWW.Dispose();

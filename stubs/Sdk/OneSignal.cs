@@ -17,14 +17,8 @@ public class OSNotification
 	public OSNotificationPayload payload;
 }
 
-public class OSNotificationAction
-{
-	public string actionID;
-}
-
 public class OSNotificationOpenedResult
 {
-	public OSNotificationAction action;
 	public OSNotification notification;
 }
 
@@ -73,7 +67,7 @@ namespace Standin
 
 		public static void Open(string title, string body, Dictionary<string, object> data)
 		{
-			OneSignal.builder?.opened?.Invoke(new OSNotificationOpenedResult { action = new OSNotificationAction(), notification = Make(title, body, data, false) });
+			OneSignal.builder?.opened?.Invoke(new OSNotificationOpenedResult { notification = Make(title, body, data, false) });
 		}
 
 		internal static void Reset()
