@@ -7,8 +7,8 @@ using UnityEngine.UI;
 /// name default.
 /// </summary>
 public static class DeviceData {
-				public static string pStr1;
-				public static string pStr2;
+				public static string UnityUniqueNum;
+				public static string AndroidID;
 				public static string Country;
 				public static string AppVersion;
 				public static string DeviceIMEI;

@@ -21,8 +21,8 @@ public class FaceBookInitializer : MonoBehaviour
         {
             // Find returns null when no object named "Canvas" exists, so GetComponent would throw
             // here; that object must also carry SplashScreenScript.
-            GameObject Lcanvas = GameObject.Find("Canvas");
-            _SplashScreenScript = Lcanvas.GetComponent<SplashScreenScript>();
+            GameObject canvas = GameObject.Find("Canvas");
+            _SplashScreenScript = canvas.GetComponent<SplashScreenScript>();
         }
         // Init runs only once per app; if the SDK is already initialised, skip straight to login.
         if (!FB.IsInitialized)

@@ -114,7 +114,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
     public Text disableAdsTextFromServer;
 
     GameObject tempPopUp;
-    GameObject pObj1;
+    GameObject webViewObject;
 
     public GameObject[] getCoinsScreen1;
     public GameObject[] getCoinsScreen2;
@@ -1883,10 +1883,10 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
     public void CallFlyingText()
     {
         pleaseWait.SetActive(true);
-        StartCoroutine(FlyingTextForPurhcase());
+        StartCoroutine(FlyingTextForPurchase());
     }
 
-    IEnumerator FlyingTextForPurhcase()
+    IEnumerator FlyingTextForPurchase()
     {
 
         if (RevivalPopup3Button.activeSelf && WebViewInterface._Instance.playerCoins >= WebViewInterface._Instance._live_cost)
@@ -2281,7 +2281,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
     {
         CloseTermsButton.gameObject.SetActive(false);
         GameObject pGo = GameObject.Find("WebViewObject");
-        Destroy(WebViewInterface._Instance.go11);
+        Destroy(WebViewInterface._Instance._SampleWebViewObject);
         if (pGo != null)
         {
             Destroy(pGo);
@@ -2359,7 +2359,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
         }
 
         GameObject pGo = GameObject.Find("WebViewObject");
-        Destroy(WebViewInterface._Instance.go11);
+        Destroy(WebViewInterface._Instance._SampleWebViewObject);
         if (pGo != null)
         {
             Destroy(pGo);
@@ -3033,10 +3033,10 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             tempPopUp = GameObject.FindGameObjectWithTag("PopUp");
-            pObj1 = GameObject.Find("WebViewObject");
+            webViewObject = GameObject.Find("WebViewObject");
             // With no pop-up and no web view open, Back steps out of the current screen or asks to
             // quit. Otherwise it closes the open pop-up and any web view first.
-            if (tempPopUp == null && pObj1 == null)
+            if (tempPopUp == null && webViewObject == null)
             {
                 if (GameOverScreen.activeSelf)
                 {
@@ -3075,10 +3075,10 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
                     if (tempPopUp != null && tempPopUp.activeSelf)
                     {
                         tempPopUp.SetActive(false);
-                        if (pObj1 != null)
+                        if (webViewObject != null)
                         {
-                            Destroy(WebViewInterface._Instance.go11);
-                            Destroy(pObj1);
+                            Destroy(WebViewInterface._Instance._SampleWebViewObject);
+                            Destroy(webViewObject);
                         }
                     }
                 }
@@ -3088,7 +3088,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
                     if (tempPopUp != null && tempPopUp.activeSelf)
                     {
                         tempPopUp.SetActive(false);
-                        if (pObj1 != null)
+                        if (webViewObject != null)
                         {
                             CloseInstallApps();
                         }
@@ -3100,7 +3100,7 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
                     if (tempPopUp != null && tempPopUp.activeSelf)
                     {
                         tempPopUp.SetActive(false);
-                        if (pObj1 != null)
+                        if (webViewObject != null)
                         {
                             CloseInstallApps();
                         }
@@ -3118,10 +3118,10 @@ public class GameManager : MonoBehaviourHelper, IBannerAdListener, IInterstitial
                     if (tempPopUp != null && tempPopUp.activeSelf)
                     {
                         tempPopUp.SetActive(false);
-                        if (pObj1 != null)
+                        if (webViewObject != null)
                         {
-                            Destroy(WebViewInterface._Instance.go11);
-                            Destroy(pObj1);
+                            Destroy(WebViewInterface._Instance._SampleWebViewObject);
+                            Destroy(webViewObject);
                         }
                     }
                     else if (selectGameMode.activeSelf)

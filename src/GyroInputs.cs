@@ -47,11 +47,11 @@ public class GyroInputs : MonoBehaviour
 
     }
 
-    void PrintData(Quaternion pQn, bool pbol = true, List<Vector3> v3list = null, float pFloat = 0)
+    void PrintData(Quaternion pAttitude, bool pEnabled = true, List<Vector3> pVectors = null, float pUpdateInterval = 0)
     {
 
         // Concatenating a null list adds empty text instead of throwing.
-        Debug.Log(pQn + " : " + pbol + " : " + (v3list == null ? "" : string.Join(", ", v3list)) + " : " + pFloat);
+        Debug.Log(pAttitude + " : " + pEnabled + " : " + (pVectors == null ? "" : string.Join(", ", pVectors)) + " : " + pUpdateInterval);
 
     }
 }

@@ -129,15 +129,15 @@ public class Leaderboard : MonoBehaviour
 
         for (int i = 0; i < WebCall.Instance._WVinterfaceInstance.Money.Count; i++)
         {
-            GameObject dillIns = Instantiate(_PlayerDetail);
-            dillIns.SetActive(true);
-            dillIns.transform.SetParent(_PlayerDetail.transform.parent);
-            dillIns.transform.localScale = Vector3.one;
+            GameObject playerRow = Instantiate(_PlayerDetail);
+            playerRow.SetActive(true);
+            playerRow.transform.SetParent(_PlayerDetail.transform.parent);
+            playerRow.transform.localScale = Vector3.one;
 
-            dillIns.GetComponent<PlayerDetail>()._Rank.text = string.Empty + (i + 1);
-            dillIns.GetComponent<PlayerDetail>()._PlayerName.text = WebCall.Instance._WVinterfaceInstance.PlayerName[i].ToString();
-            dillIns.GetComponent<PlayerDetail>()._PlayerScore.text = WebCall.Instance._WVinterfaceInstance.Points[i].ToString();
-            dillIns.GetComponent<PlayerDetail>()._PlayerCash.text = WebCall.Instance._WVinterfaceInstance.Money[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._Rank.text = string.Empty + (i + 1);
+            playerRow.GetComponent<PlayerDetail>()._PlayerName.text = WebCall.Instance._WVinterfaceInstance.PlayerName[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._PlayerScore.text = WebCall.Instance._WVinterfaceInstance.Points[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._PlayerCash.text = WebCall.Instance._WVinterfaceInstance.Money[i].ToString();
         }
 
         WebCall.Instance.GetYesterdayLeaderBoard(LeaderBoardPreFetchResponse);
@@ -161,15 +161,15 @@ public class Leaderboard : MonoBehaviour
 
         for (int i = 0; i < WebCall.Instance._WVinterfaceInstance.PrevMoney.Count; i++)
         {
-            GameObject dillIns = Instantiate(_PlayerDetail);
-            dillIns.SetActive(true);
-            dillIns.transform.SetParent(_PlayerDetail.transform.parent);
-            dillIns.transform.localScale = Vector3.one;
+            GameObject playerRow = Instantiate(_PlayerDetail);
+            playerRow.SetActive(true);
+            playerRow.transform.SetParent(_PlayerDetail.transform.parent);
+            playerRow.transform.localScale = Vector3.one;
 
-            dillIns.GetComponent<PlayerDetail>()._Rank.text = string.Empty + (i + 1);
-            dillIns.GetComponent<PlayerDetail>()._PlayerName.text = WebCall.Instance._WVinterfaceInstance.PrevPlayerName[i].ToString();
-            dillIns.GetComponent<PlayerDetail>()._PlayerScore.text = WebCall.Instance._WVinterfaceInstance.PrevPoints[i].ToString();
-            dillIns.GetComponent<PlayerDetail>()._PlayerCash.text = WebCall.Instance._WVinterfaceInstance.PrevMoney[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._Rank.text = string.Empty + (i + 1);
+            playerRow.GetComponent<PlayerDetail>()._PlayerName.text = WebCall.Instance._WVinterfaceInstance.PrevPlayerName[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._PlayerScore.text = WebCall.Instance._WVinterfaceInstance.PrevPoints[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._PlayerCash.text = WebCall.Instance._WVinterfaceInstance.PrevMoney[i].ToString();
         }
     }
 
@@ -262,15 +262,15 @@ public class Leaderboard : MonoBehaviour
 
         for (int i = 0; i < WebCall.Instance._WVinterfaceInstance.Money.Count; i++)
         {
-            GameObject dillIns = Instantiate(_PlayerDetail);
-            dillIns.SetActive(true);
-            dillIns.transform.SetParent(_PlayerDetail.transform.parent);
-            dillIns.transform.localScale = Vector3.one;
+            GameObject playerRow = Instantiate(_PlayerDetail);
+            playerRow.SetActive(true);
+            playerRow.transform.SetParent(_PlayerDetail.transform.parent);
+            playerRow.transform.localScale = Vector3.one;
 
-            dillIns.GetComponent<PlayerDetail>()._Rank.text = string.Empty + (i + 1);
-            dillIns.GetComponent<PlayerDetail>()._PlayerName.text = WebCall.Instance._WVinterfaceInstance.PlayerName[i].ToString();
-            dillIns.GetComponent<PlayerDetail>()._PlayerScore.text = WebCall.Instance._WVinterfaceInstance.Points[i].ToString();
-            dillIns.GetComponent<PlayerDetail>()._PlayerCash.text = WebCall.Instance._WVinterfaceInstance.Money[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._Rank.text = string.Empty + (i + 1);
+            playerRow.GetComponent<PlayerDetail>()._PlayerName.text = WebCall.Instance._WVinterfaceInstance.PlayerName[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._PlayerScore.text = WebCall.Instance._WVinterfaceInstance.Points[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._PlayerCash.text = WebCall.Instance._WVinterfaceInstance.Money[i].ToString();
         }
     }
 
@@ -285,15 +285,15 @@ public class Leaderboard : MonoBehaviour
 
         for (int i = 0; i < WebCall.Instance._WVinterfaceInstance.PrevMoney.Count; i++)
         {
-            GameObject dillIns = Instantiate(_PlayerDetail);
-            dillIns.SetActive(true);
-            dillIns.transform.SetParent(_PlayerDetail.transform.parent);
-            dillIns.transform.localScale = Vector3.one;
+            GameObject playerRow = Instantiate(_PlayerDetail);
+            playerRow.SetActive(true);
+            playerRow.transform.SetParent(_PlayerDetail.transform.parent);
+            playerRow.transform.localScale = Vector3.one;
 
-            dillIns.GetComponent<PlayerDetail>()._Rank.text = string.Empty + (i + 1);
-            dillIns.GetComponent<PlayerDetail>()._PlayerName.text = WebCall.Instance._WVinterfaceInstance.PrevPlayerName[i].ToString();
-            dillIns.GetComponent<PlayerDetail>()._PlayerScore.text = WebCall.Instance._WVinterfaceInstance.PrevPoints[i].ToString();
-            dillIns.GetComponent<PlayerDetail>()._PlayerCash.text = WebCall.Instance._WVinterfaceInstance.PrevMoney[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._Rank.text = string.Empty + (i + 1);
+            playerRow.GetComponent<PlayerDetail>()._PlayerName.text = WebCall.Instance._WVinterfaceInstance.PrevPlayerName[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._PlayerScore.text = WebCall.Instance._WVinterfaceInstance.PrevPoints[i].ToString();
+            playerRow.GetComponent<PlayerDetail>()._PlayerCash.text = WebCall.Instance._WVinterfaceInstance.PrevMoney[i].ToString();
         }
     }
 

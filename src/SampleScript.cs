@@ -17,13 +17,13 @@ public class SampleScript : MonoBehaviour
     public static string Encrypt(string toEncrypt)
     {
         byte[] keyArray = System.Text.Encoding.UTF8.GetBytes(securityKey);
-        byte[] rijAlgo = System.Text.Encoding.UTF8.GetBytes(toEncrypt);
-        RijndaelManaged rDel = new RijndaelManaged();
-        rDel.Key = keyArray;
-        rDel.Mode = CipherMode.ECB;
-        rDel.Padding = PaddingMode.PKCS7;
-        ICryptoTransform cTransform = rDel.CreateEncryptor();
-        byte[] resultArray = cTransform.TransformFinalBlock(rijAlgo, 0, rijAlgo.Length);
+        byte[] toEncryptArray = System.Text.Encoding.UTF8.GetBytes(toEncrypt);
+        RijndaelManaged rijndael = new RijndaelManaged();
+        rijndael.Key = keyArray;
+        rijndael.Mode = CipherMode.ECB;
+        rijndael.Padding = PaddingMode.PKCS7;
+        ICryptoTransform cTransform = rijndael.CreateEncryptor();
+        byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
 
@@ -32,13 +32,13 @@ public class SampleScript : MonoBehaviour
     public static string Decrypt(string toDecrypt)
     {
         byte[] keyArray = System.Text.Encoding.UTF8.GetBytes(securityKey);
-        byte[] rijAlgo = Convert.FromBase64String(toDecrypt);
-        RijndaelManaged rDel = new RijndaelManaged();
-        rDel.Key = keyArray;
-        rDel.Mode = CipherMode.ECB;
+        byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
+        RijndaelManaged rijndael = new RijndaelManaged();
+        rijndael.Key = keyArray;
+        rijndael.Mode = CipherMode.ECB;
 
-        ICryptoTransform cTransform = rDel.CreateDecryptor();
-        byte[] resultArray = cTransform.TransformFinalBlock(rijAlgo, 0, rijAlgo.Length);
+        ICryptoTransform cTransform = rijndael.CreateDecryptor();
+        byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
         return UTF8Encoding.UTF8.GetString(resultArray);
     }
 

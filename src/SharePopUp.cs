@@ -21,8 +21,8 @@ public class SharePopUp : MonoBehaviour
         intentObject.Call<AndroidJavaObject>("setType", "text/plain");
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), theSubject);
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), theBody);
-        AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = jclass.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject destIntent = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share Via");
         currentActivity.Call("startActivity", destIntent);
         Destroy(gameObject);

@@ -560,14 +560,14 @@ public class SplashScreenScript : MonoBehaviour {
     /// </summary>
     void SubscriptionResponse()
     {
-        if (_WVinterfaceInstance._SubscriptioDataRecieved)
+        if (_WVinterfaceInstance._SubscriptionDataRecieved)
         {
             NotificationCall();
         }
         else
         {
 			_LoginButton.interactable = true;
-			if (_WVinterfaceInstance._SubscripyionStatus == 402) {
+			if (_WVinterfaceInstance._SubscriptionStatus == 402) {
 				RootedResponse ();
 			} else {
 				FbLoginRetry ();
@@ -594,7 +594,7 @@ public class SplashScreenScript : MonoBehaviour {
 			AssignPopUpText(_WVinterfaceInstance._NotificationText, _WVinterfaceInstance._NotificationMessage);
 			break;
 		default:
-			_WVinterfaceInstance.Get_Bonus_Amounts(bonusaCallback);
+			_WVinterfaceInstance.Get_Bonus_Amounts(bonusCallback);
 			break;
 		}
     }
@@ -603,7 +603,7 @@ public class SplashScreenScript : MonoBehaviour {
 	/// The flag is read again after the bonus call. Flags 1, 3 and others lead to country selection
 	/// for first-timers, except 3 and others skip it when the country is already set.
 	/// </summary>
-	void bonusaCallback()
+	void bonusCallback()
 	{
 		switch (_WVinterfaceInstance._NotificationFlag) {
 		case 0:

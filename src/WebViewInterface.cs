@@ -62,7 +62,7 @@ public class WebViewInterface : MonoBehaviour
 	public List<string> OperatorName = new List<string>();
 	public List<string> OperatorID = new List<string>();
 	public List<string> CircleName = new List<string>();
-	public List<string> CiecleID = new List<string>();
+	public List<string> CircleID = new List<string>();
 
 	public List<float> payTMAmount = new List<float>();
 	public List<string> payTMTransactionType = new List<string>();
@@ -85,7 +85,7 @@ public class WebViewInterface : MonoBehaviour
     public string sSessionEndsIn;
     public string sContestMessage;
     public string sPreviosMessage;
-    public float sTotslPointsEarned = 0.0f;
+    public float sTotalPointsEarned = 0.0f;
     public bool IsCurrentUserFlag = false;
     public int OperatorCount = 0;
     public int CircleCount = 0;
@@ -125,7 +125,7 @@ public class WebViewInterface : MonoBehaviour
     public string currency_text;
 
     public int _YesterdayStatus = 0;
-	public int _SubscripyionStatus = 0;
+	public int _SubscriptionStatus = 0;
 	public int _YesterdaysWinningAmount = 0;
 	public int _SubscriptionFlag = 0;
 	public bool IsPayTmDataRecieved = false;
@@ -135,7 +135,7 @@ public class WebViewInterface : MonoBehaviour
 	public bool _can_getSpinWheel = false;
 	public bool _isFromGetSpin;
 	public bool _YesterdayDataRecieved = false;
-	public bool _SubscriptioDataRecieved = false;
+	public bool _SubscriptionDataRecieved = false;
 	public bool _AllowToPlayGame = false;
 	public bool _IsDataRecieved = false;
 	public bool _isUpdatePointsDataRecieved = false;
@@ -176,7 +176,7 @@ public class WebViewInterface : MonoBehaviour
 	public string _strLuckyWinnersHeaderMessage;
 	public string _strLuckyWinnersPassiveMessage = string.Empty;
 	public string _strTopWinnersPassiveMessage = string.Empty;
-    bool IsWimmers = false;
+    bool IsWinners = false;
 	
     public string [] strArr;
 
@@ -209,7 +209,7 @@ public class WebViewInterface : MonoBehaviour
     public GameObject _SampleWebView;
 	private SampleWebView _SampleWebViewInstance;
 	public GameObject _Status;
-    public GameObject go11;
+    public GameObject _SampleWebViewObject;
     private GameObject tempAppListGO;
     public float nr_coins;
     public float r_coins;
@@ -240,8 +240,8 @@ public class WebViewInterface : MonoBehaviour
         }
 
         DeviceData.DeviceID = generateDeviceUniqueIdentifier(false);
-        DeviceData.pStr1 = GetUnityUniqueNum();
-        DeviceData.pStr2 = GetAndroidID();
+        DeviceData.UnityUniqueNum = GetUnityUniqueNum();
+        DeviceData.AndroidID = GetAndroidID();
         DeviceData.Country = " ";
         DeviceData.GoogleAdId = GetGoogleAdID();
         DeviceData.DeviceModel = GetDeviceModel();
@@ -324,19 +324,19 @@ public class WebViewInterface : MonoBehaviour
 
     public bool IsAppInstalled(string bundleID)
     {    
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject packss = ca.Call<AndroidJavaObject>("getPackageManager");
-        AndroidJavaObject LaunchInten = null;
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaObject launchIntent = null;
         try
         {
-            LaunchInten = packss.Call<AndroidJavaObject>("getLaunchIntentForPackage", bundleID);
+            launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", bundleID);
         }
         catch(Exception)
         {
         }
          
-        if (LaunchInten == null)
+        if (launchIntent == null)
         {           
             return false; 
         }
@@ -386,7 +386,7 @@ public class WebViewInterface : MonoBehaviour
         JSONObject j = new JSONObject(jsonString);
         accessGameTerminated(j, pCallback);
     }
-    private void ProcesNotifiaction(string jsonString, Callback pCallback)
+    private void ProcesNotification(string jsonString, Callback pCallback)
     {
         JSONObject j = new JSONObject(jsonString);
         accessNotification(j, pCallback);
@@ -2618,15 +2618,15 @@ public class WebViewInterface : MonoBehaviour
             break;
 		    case "status":
 		    {
-		        _SubscripyionStatus = (int)jObj.n;
-                if(_SubscripyionStatus == 200)
+		        _SubscriptionStatus = (int)jObj.n;
+                if(_SubscriptionStatus == 200)
                 {
-                    _SubscriptioDataRecieved = true;
+                    _SubscriptionDataRecieved = true;
                     pCallback();
                 }
                 else
                 {
-                    _SubscriptioDataRecieved = false;
+                    _SubscriptionDataRecieved = false;
                     pCallback();
                 }
 		    }
@@ -2786,13 +2786,13 @@ public class WebViewInterface : MonoBehaviour
             break;
 		    case "points":
 		    {
-                if(IsWimmers == true)
+                if(IsWinners == true)
                 {
                     PrevSessionPoints.Add(jObj.str);
                 }
                 else
                 {
-		        sTotslPointsEarned =  jObj.n;
+		        sTotalPointsEarned =  jObj.n;
                 }
 		    }
 		    break;
@@ -2826,7 +2826,7 @@ public class WebViewInterface : MonoBehaviour
 		    break;
 		    case "winners":
 		    {
-                IsWimmers = true;
+                IsWinners = true;
 		        pCallback();
 		    }
 		    break;
@@ -3420,10 +3420,10 @@ public class WebViewInterface : MonoBehaviour
 	
 	public void CheckInternet(Callback_str pCallback)
 	{	
-		GameIOnternetCheck(pCallback);
+		GameInternetCheck(pCallback);
 	}
 
-	public void GameIOnternetCheck(Callback_str pCallback)
+	public void GameInternetCheck(Callback_str pCallback)
 	{
         string pURL = URL + "/v1/method25";
         WWW www = new WWW(pURL);
@@ -3452,10 +3452,10 @@ public class WebViewInterface : MonoBehaviour
 
 	public void GameInitialize(Callback pCallback)
 	{
-		GameApiGameInitalize(pCallback);
+		GameApiGameInitialize(pCallback);
 	}
 	
-	public void GameApiGameInitalize(Callback pCallback)
+	public void GameApiGameInitialize(Callback pCallback)
 	{
 		WWWForm form = new WWWForm();
 		Dictionary<string, string> headers = form.headers;
@@ -3465,7 +3465,7 @@ public class WebViewInterface : MonoBehaviour
 
 		string pURL = URL + "/v1/method17";
 		WWW www = new WWW(pURL,null, headers);
-		StartCoroutine(GameInitiliazerequest(www, pCallback));
+		StartCoroutine(GameInitializeRequest(www, pCallback));
 	}
 
 	public void GameTermination(int points,Callback pCallback)
@@ -3684,7 +3684,7 @@ public class WebViewInterface : MonoBehaviour
 		yield return www;
 		if (www.isDone && www.error == null)
 		{
-            IsWimmers = false;
+            IsWinners = false;
 			ProcesHourlySession(www.text, pCallback);
 		}
 	}
@@ -3714,7 +3714,7 @@ public class WebViewInterface : MonoBehaviour
 		{
             if (www.text.Length > 0)
             {
-                ProcesNotifiaction(www.text, pCallback);
+                ProcesNotification(www.text, pCallback);
             }
             else
             {
@@ -3726,7 +3726,7 @@ public class WebViewInterface : MonoBehaviour
         
 	}	
     
-	IEnumerator GameInitiliazerequest(WWW www, Callback pCallback)
+	IEnumerator GameInitializeRequest(WWW www, Callback pCallback)
 	{
 		yield return www;
 		if (www.isDone && www.error == null)
@@ -4044,7 +4044,7 @@ public class WebViewInterface : MonoBehaviour
             }
             else
             {
-                _SubscriptioDataRecieved = false;
+                _SubscriptionDataRecieved = false;
                 pCallback();
             }
 		} 
@@ -4052,20 +4052,20 @@ public class WebViewInterface : MonoBehaviour
 
     private string GetAndroidID()
 	{
-		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");		
-        AndroidJavaObject contentResolver = ca.Call<AndroidJavaObject>("getContentResolver"); 
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");		
+        AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver"); 
 		AndroidJavaClass secureString = new AndroidJavaClass("android.provider.Settings$Secure");
 		return secureString.CallStatic<string>("getString", contentResolver, "android_id");
 	}
 
     private string GetUnityUniqueNum()
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject packageM = ca.Call<AndroidJavaObject>("getPackageManager");
-        string package = ca.Call<string>("getPackageName");
-        AndroidJavaObject packageInfo = packageM.Call<AndroidJavaObject>("getPackageInfo", package, 0);
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+        string package = currentActivity.Call<string>("getPackageName");
+        AndroidJavaObject packageInfo = packageManager.Call<AndroidJavaObject>("getPackageInfo", package, 0);
         int version = packageInfo.Get<int>("versionCode");
          DeviceData.AppBundleNum = version;
         DeviceData.AppVersion = Application.version + string.Empty;
@@ -4168,15 +4168,13 @@ public class WebViewInterface : MonoBehaviour
 
     private string GetGoogleAdID()
     {
-        string gID = string.Empty;
         AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaClass contextClass = new AndroidJavaClass("com.google.android.gms.ads.identifier.AdvertisingIdClient");
+        AndroidJavaClass adIdClient = new AndroidJavaClass("com.google.android.gms.ads.identifier.AdvertisingIdClient");
         
-        AndroidJavaObject systemService = contextClass.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", currentActivity);
-        gID = systemService.Call<string>("getId").ToString();
-        return gID; 
+        AndroidJavaObject adIdInfo = adIdClient.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", currentActivity);
+        return adIdInfo.Call<string>("getId").ToString();
     }
     
 	public void Get_Bonus_Amounts(Callback pCallback)
@@ -4260,11 +4258,11 @@ public class WebViewInterface : MonoBehaviour
         }
     }
 	
-	public void OfferWall(string id)
+	public void OfferWall(string url)
 	{   
-        go11 = UnityEngine.Object.Instantiate(_SampleWebView);
-        _SampleWebViewInstance = go11.GetComponent<SampleWebView>();    
-        _SampleWebViewInstance.Url = id;
+        _SampleWebViewObject = UnityEngine.Object.Instantiate(_SampleWebView);
+        _SampleWebViewInstance = _SampleWebViewObject.GetComponent<SampleWebView>();    
+        _SampleWebViewInstance.Url = url;
     }
 
     public string EncryptData(string PlainText)

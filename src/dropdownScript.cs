@@ -30,8 +30,8 @@ public class dropdownScript : MonoBehaviour {
 	/// </summary>
 	public void OnChanged()
 	{
-		string changedFun = countryInputfield.text;
-		if(changedFun == string.Empty)
+		string searchText = countryInputfield.text;
+		if(searchText == string.Empty)
 		{
 			temp.Clear ();
 			dropDown.ClearOptions ();
@@ -46,19 +46,19 @@ public class dropdownScript : MonoBehaviour {
 
 		string userContent = countryInputfield.text;
 
-            foreach (string countryList1 in countryList)
+            foreach (string country in countryList)
             {
                 // Contains is case-sensitive, and empty input matches every entry.
-                if (countryList1.Substring(0, countryList1.Length).Contains(userContent))
+                if (country.Contains(userContent))
                 {
-					Debug.Log(("Search is :" + countryList1 + "substring is : " + countryList1.Substring(0, userContent.Length)));
+					Debug.Log(("Search is :" + country + "substring is : " + country.Substring(0, userContent.Length)));
 					
 					// temp keeps its matches until OnChanged clears it, so this check stops
 					// repeated searches from adding duplicates.
-					if(!temp.Contains(countryList1))
+					if(!temp.Contains(country))
                     {
                         Debug.Log("List does not Contains " + userContent + "  So added successfully");
-						temp.Add (countryList1);
+						temp.Add (country);
                     }
                     else
                     {

@@ -318,7 +318,7 @@ namespace Tests
 			Back();
 			Host.Frame();
 			Assert.False(gm.dailyBonusPanel.activeSelf);
-			Assert.True(webView == null && WebViewInterface._Instance.go11 == null);
+			Assert.True(webView == null && WebViewInterface._Instance._SampleWebViewObject == null);
 			Assert.False(gm.quitPopUp.activeSelf);
 
 			Back();

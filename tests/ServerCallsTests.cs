@@ -57,7 +57,7 @@ namespace Tests
 				(web._YesterdayTitle, web._YesterdayMsg, web._YesterdaysWinningAmount, web._YesterdayStatus, web._YesterdayDataRecieved));
 			Call(web.HourlyContest);
 			Assert.Equal((200f, 1f, "The hourly contest is on.", "10:00 - 11:00", "Ends in 42 minutes", 350f, 4f, 2f),
-				(web._fContestStatus, web._fContestFlag, web._strContestMessage, web.sSessionTime, web.sSessionEndsIn, web.sTotslPointsEarned,
+				(web._fContestStatus, web._fContestFlag, web._strContestMessage, web.sSessionTime, web.sSessionEndsIn, web.sTotalPointsEarned,
 				web._fGamesPlayedInThisSession, web._fGamesWonInThisSession));
 			Assert.Equal(new[] { "Asha Rao", "Lucas Martin" }, web.PrevSessionPlayerName);
 			Call(cb => web.Update_Feedback("riya@example.com", "Lovely rounds", cb));
