@@ -2887,9 +2887,8 @@ public class WebViewInterface : MonoBehaviour
             }
             break;
           case "screens":
-          string tempSS = jObj.str;
           char[] delimeters = new char [] { ',', '.' };
-          strArr = tempSS.Split(delimeters);
+          strArr = jObj.str.Split(delimeters);
           break;
           default:
             break;

@@ -51,7 +51,7 @@ public class dropdownScript : MonoBehaviour {
                 // Contains is case-sensitive, and empty input matches every entry.
                 if (country.Contains(userContent))
                 {
-					Debug.Log(("Search is :" + country + "substring is : " + country.Substring(0, userContent.Length)));
+					Debug.Log("Search is :" + country + "substring is : " + country.Substring(0, userContent.Length));
 					
 					// temp keeps its matches until OnChanged clears it, so this check stops
 					// repeated searches from adding duplicates.
