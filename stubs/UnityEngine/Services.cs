@@ -133,18 +133,16 @@ namespace UnityEngine
 	{
 		public int width { get; private set; }
 		public int height { get; private set; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; }
+		Texture2D(int width, int height) { this.width = width; this.height = height; }
 
 		/// <summary>A PNG's size from its IHDR chunk; null for anything that is not a PNG.</summary>
 		internal static Texture2D FromPng(byte[] data)
 		{
 			if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return null;
 			int Read(int at) { return data[at] << 24 | data[at + 1] << 16 | data[at + 2] << 8 | data[at + 3]; }
-			return new Texture2D(Read(16), Read(20), TextureFormat.ARGB32, false);
+			return new Texture2D(Read(16), Read(20));
 		}
 	}
-
-	public enum TextureFormat { ARGB32 = 5, RGBA32 = 4 }
 
 	public class Sprite : Object
 	{
